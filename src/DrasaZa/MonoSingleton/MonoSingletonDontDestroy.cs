@@ -1,0 +1,74 @@
+using UnityEngine;
+
+namespace DrasaZa.MonoSingleton
+{
+    /// <summary>
+    /// 单例继承类
+    /// 如果希望智能单例
+    /// 则创建时设置类依赖
+    /// 在编辑器中绑定单例载体，直接通过类调用其他类
+    /// </summary>
+    /// <typeparam name="T"></typeparam>
+    public class MonoSingletonDontDestroy<T> : MonoBehaviour where T : MonoSingletonDontDestroy<T>
+    {
+        /// <summary>
+        /// 单例载体
+        /// </summary>
+        private static T my;
+
+        /// <summary>
+        /// 单例调用
+        /// </summary>
+        /// <value></value>
+        public static T My
+        {
+            get
+            {
+                if ( my == null )
+                {
+                    // An instance already in the scene is reused before anything is created.
+                    my = FindObjectOfType( typeof( T ) ) as T;
+
+                    if ( my == null )
+                    {
+                        GameObject g_go = new GameObject( "_" + typeof( T ).Name );
+
+                        my = ( T ) g_go.AddComponent( typeof( T ) );
+                        // Only an instance created here is marked DontDestroyOnLoad. One found in
+                        // the scene keeps its normal lifetime unless it is marked elsewhere.
+                        DontDestroyOnLoad( my );
+                    }
+                    typeName = my.GetType().ToString();
+                }
+                return my;
+            }
+        }
+
+        private void OnApplicationQuit()
+        {
+            // Dropping the static reference on quit means any later access searches or creates
+            // again.
+            if ( my != null )
+            {
+                my = null;
+            }
+        }
+
+        public static string typeName = null;
+
+        public static T CreateInstance()
+        {
+            // OnCreate runs on every call to CreateInstance, not once per instance.
+            if ( My != null )
+            {
+                My.OnCreate();
+            }
+            return My;
+        }
+
+        protected virtual void OnCreate()
+        {
+
+        }
+    }
+}

@@ -1,0 +1,24 @@
+using UnityEngine;
+using DrasaZa.InputSystem;
+using DrasaZa.MonoSingleton;
+namespace DrasaZa.Pay
+{
+    public class ButtonConfirmFromWeiXin : UITouchClick
+    {
+        public override string SignName()
+        {
+            return this.gameObject.name;
+        }
+        protected override int SetFingerNumber()
+        {
+            return 1;
+        }
+        /// <summary>
+        /// Starts the WeChat payment flow through PayManager when a single finger touches.
+        /// </summary>
+        protected override void _InputFunction()
+        {
+            MonoSingleton<PayManager>.My.WeiXinPayFromWeiXin();
+        }
+    }
+}
