@@ -28,6 +28,12 @@ public class Log : MonoSingletonDontDestroy<Log>
     public List<LogsData> logs;
 
     /// <summary>
+    /// 轨迹LOG的下标(logs的序号)，传给PostDebug(int, params string[])
+    /// </summary>
+    public static class ELo { public const int Mj_Log = 0, MH_NThrowHttp = 1; }
+    public static class DebugLevel { public const int Info = 2; }
+
+    /// <summary>
     /// 记录错误信息
     /// </summary>
     public LogType currentLogType;//当前错误类型

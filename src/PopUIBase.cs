@@ -23,7 +23,16 @@ public enum EPopUI
     /// </summary>
     PopAudioSystem,
 
-
+    SmallPopUI,
+    SmallPopUI_New,
+    SmallPopUI_New_Two,
+    MidiumPopUI,
+    MidiumPopUITwo,
+    MidiumPopUIThree,
+    MidiumPopUI_one,
+    MidiumPopUI_qrcode,
+    MidiumPopUI_timeOver,
+    SpecPopUI,
 }
 
 

@@ -2,15 +2,11 @@ using DrasaZa.FM;
 using DrasaZa.MonoSingleton;
 using DrasaZa.AudioSystem;
 using System.Collections.Generic;
-using DrasaZa.Packager;
-using DrasaZa.AR;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using System.Collections;
-using LC.Xml;
 using UnityEngine.Networking;
 using System.Text;
-using ZipManager;
 
 namespace DrasaZa
 {
@@ -446,7 +442,7 @@ namespace DrasaZa
             //初始化录音相关变量
             InitRecord();
             // 全局加载
-            audioPlayerSign = MonoSingletonDontDestroy<GM>.My.GetAudio(gameObject.name);
+            audioPlayerSign = MonoSingletonDontDestroy<GM>.My.GetAudio(gameObject.name, 0);
 
             //  全局音频设置
             MonoSingletonDontDestroy<GM>.My.SetVolume(MonoSingletonDontDestroy<GARTARIX>.My.gameObject.name, AudioSwitchValue);

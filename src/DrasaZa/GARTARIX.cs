@@ -14,14 +14,12 @@ using DrasaZa.PK;
 using DrasaZa.SpeechSys;
 using DrasaZa.Picture;
 using DrasaZa.AudioSystem;
-using GlobalFunctionAR;
 using System.Net;
 using System;
 using System.Security.Policy;
 using System.Linq;
 using System.Security.Cryptography;
 using Ionic.Zip;
-using DrasaZa.EasyARPicture;
 using DrasaZa.InputSystem;
 
 namespace DrasaZa
@@ -697,7 +695,7 @@ namespace DrasaZa
         }
 
         //登录页游客登录
-        public IEnumerator PostGuestLogin(System.Action<NetworkingSend> net)
+        public IEnumerator PostGuestLogin(System.Action<NetworkingSend> net = null)
         {
             SortedDictionary<string, string> dictionary = new SortedDictionary<string, string>();
 

@@ -555,7 +555,7 @@ namespace DrasaZa
             return AddObjectData(Enum.GetName(typeof(ObjectType), ObjectType.GameObjectSign), signName, sign);
         }
 
-        public virtual T GetOrAddComponent<T>(GameObject gameObject, bool isAdd) where T : UnityEngine.Component
+        public virtual T GetOrAddComponent<T>(GameObject gameObject, bool isAdd = false) where T : UnityEngine.Component
         {
             if (isAdd)
             {
@@ -567,7 +567,7 @@ namespace DrasaZa
             }
         }
 
-        public virtual T GetOrAddComponent<T>(string gameObjectName, bool isAdd) where T : UnityEngine.Component
+        public virtual T GetOrAddComponent<T>(string gameObjectName, bool isAdd = false) where T : UnityEngine.Component
         {
             T thisComponent = null;
             IsContainAndLog(Enum.GetName(typeof(ObjectType), ObjectType.GameObjectSign), gameObjectName, (p, o) =>
@@ -576,8 +576,7 @@ namespace DrasaZa
                 {
                     if (isAdd)
                     {
-                        // With isAdd, a new component is added every time, even if one already
-                        // exists.
+                        // With isAdd, the component is fetched, or added when the object has none.
                         thisComponent = GlobalFunctionStatic.AddComponent<T>(GetGameObject(gameObjectName));
                         return;
                     }

@@ -10,11 +10,7 @@ using UnityEngine.Events;
 using DG.Tweening;
 using System;
 using DrasaZa;
-using DrasaZa.FlieExtensions;
 using DrasaZa.TalkingData;
-using DrasaZa.UIExtensions;
-using DrasaZa.Common.Screen;
-using DrasaZa.Common.Time;
 
 namespace DrasaZa
 {
@@ -816,7 +812,7 @@ namespace DrasaZa
             /// </summary>
             public void ButtonGotoLogin()
             {
-                MonoSingletonDontDestroy<GM>.My.popUICore.InstantiatePopUI(DrasaZa.Apply.Pop.EPopUI.MidiumPopUI, DrasaZa.Apply.Pop.EDestoryType.All, 0f, string.Empty, "是否退出登录？",
+                MonoSingletonDontDestroy<GM>.My.popUICore.InstantiatePopUI(EPopUI.MidiumPopUI, DrasaZa.Apply.Pop.EDestoryType.All, 0f, string.Empty, "是否退出登录？",
     () => { MonoSingletonDontDestroy<ABCGDM>.My.ClearPlayerInfoData(); MonoSingletonDontDestroy<GM>.My.LoadNextScene("Register"); }, "确认",
 () => { }, "取消",
 null, null);
@@ -1323,11 +1319,11 @@ null, null);
                 {
                     // grade is the dropdown index and picks the matching entry of levelName. It
                     // must stay within 0 to 6, or the lookup throws.
-                    MonoSingletonDontDestroy<GM>.My.popUICore.InstantiatePopUI(DrasaZa.Apply.Pop.EPopUI.SmallPopUI, DrasaZa.Apply.Pop.EDestoryType.First, 0.5f, "保存成功！", "\n根据您的信息，推荐您从" + levelName[int.Parse(grade)] + "开始学习", () => { }, "确认", null, null);
+                    MonoSingletonDontDestroy<GM>.My.popUICore.InstantiatePopUI(EPopUI.SmallPopUI, DrasaZa.Apply.Pop.EDestoryType.First, 0.5f, "保存成功！", "\n根据您的信息，推荐您从" + levelName[int.Parse(grade)] + "开始学习", () => { }, "确认", null, null);
                 }
                 else
                 {
-                    MonoSingletonDontDestroy<GM>.My.popUICore.InstantiatePopUI(DrasaZa.Apply.Pop.EPopUI.SmallPopUI, DrasaZa.Apply.Pop.EDestoryType.First, 0.5f, "保存失败", "您输入的格式有误", () => { }, "确认", null, null);
+                    MonoSingletonDontDestroy<GM>.My.popUICore.InstantiatePopUI(EPopUI.SmallPopUI, DrasaZa.Apply.Pop.EDestoryType.First, 0.5f, "保存失败", "您输入的格式有误", () => { }, "确认", null, null);
 
                 }
             }
@@ -1461,7 +1457,7 @@ null, null);
                 // shows a toast and stops the save.
                 if (childName.Length > 20 || childName.Length < 3)
                 {
-                    MonoSingletonDontDestroy<GM>.My.popUICore.InstantiatePopUI(DrasaZa.Apply.Pop.EPopUI.ToostPopUI, DrasaZa.Apply.Pop.EDestoryType.UserDefined, 1f, "请输入正确昵称", string.Empty, null, null, null, null, null, null);
+                    MonoSingletonDontDestroy<GM>.My.popUICore.InstantiatePopUI(EPopUI.ToostPopUI, DrasaZa.Apply.Pop.EDestoryType.UserDefined, 1f, "请输入正确昵称", string.Empty, null, null, null, null, null, null);
                     return false;
                 }
                 return true;

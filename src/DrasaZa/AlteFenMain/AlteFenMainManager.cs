@@ -1,6 +1,5 @@
 using System.Collections;
 using UnityEngine;
-using DrasaZa.Events;
 using DrasaZa.MonoSingleton;
 
 namespace DrasaZa.AlteFenMain

@@ -1,7 +1,8 @@
 namespace DrasaZa.AudioSystem
 {
     /// <summary>
-    /// Normal plays once and stops; the other three keep playing until stopped.
+    /// Normal plays once and stops; Down plays the queue through once; the others keep playing
+    /// until stopped.
     /// </summary>
     public enum PlayType
     {
@@ -9,5 +10,7 @@ namespace DrasaZa.AudioSystem
         SingleLoop,//单曲循环
         AllLoop,//全部循环
         Random,//随机播放
+        Down,//顺序播放一遍
+        Repeat,//重复播放
     }
 }

@@ -1,7 +1,7 @@
 using DrasaZa.MonoSingleton;
 using UnityEngine;
 
-namespace DrasaZa.Debug
+namespace DrasaZa.Debugging
 {
     /// <summary>
     /// Shows the measured frame rate in an IMGUI label while ShowFPS is true.

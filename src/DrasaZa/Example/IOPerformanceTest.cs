@@ -39,8 +39,8 @@ namespace DrasaZa.Example
         /// </summary>
         public IEnumerator TestJson()
         {
-            NetworkingSend networkingSend = new NetworkingSend(null, GlobalFunctionStatic.GetWWWPathInRunTimeInStreamingAssets("Test/testJson.json"));
-            yield return networkingSend.Send<UnityEngine.Object, DrasaZa.Networking.Load>();
+            NetworkingSend networkingSend = new NetworkingSend(null, GlobalFunctionStatic.GetWWWPathInRunTimeInStreamingAssets("Test/testJson.json"), null, null);
+            yield return networkingSend.Send<UnityEngine.Object, DrasaZa.Networking.Load>(null);
             Root root = JsonUtility.FromJson<Root>(networkingSend.downloadHandler.text);
         }
 
@@ -49,8 +49,8 @@ namespace DrasaZa.Example
         /// </summary>
         public IEnumerator TestTXT()
         {
-            NetworkingSend networkingSend = new NetworkingSend(null, GlobalFunctionStatic.GetWWWPathInRunTimeInStreamingAssets("Test/testTxt.txt"));
-            yield return networkingSend.Send<UnityEngine.Object, DrasaZa.Networking.Load>();
+            NetworkingSend networkingSend = new NetworkingSend(null, GlobalFunctionStatic.GetWWWPathInRunTimeInStreamingAssets("Test/testTxt.txt"), null, null);
+            yield return networkingSend.Send<UnityEngine.Object, DrasaZa.Networking.Load>(null);
             TXTCore tXTCore = new TXTCore();
             tXTCore.ReadTXT("test", networkingSend.downloadHandler.data);
         }

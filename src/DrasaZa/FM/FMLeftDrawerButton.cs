@@ -1,4 +1,3 @@
-using DrasaZa.Events;
 using DrasaZa.InputSystem;
 using DrasaZa.MonoSingleton;
 using UnityEngine;

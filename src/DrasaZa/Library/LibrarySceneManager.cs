@@ -8,7 +8,6 @@ using DrasaZa.Apply.Pop;
 using DrasaZa.AudioSystem;
 using DrasaZa.MonoSingleton;
 using DrasaZa.Networking;
-using DrasaZa.Time;
 using DrasaZa.TalkingData;
 using UnityEngine;
 using UnityEngine.UI;

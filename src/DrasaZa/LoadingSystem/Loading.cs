@@ -1,5 +1,3 @@
-using DrasaZa.Common;
-using DrasaZa.Common.Animation.FrameAnimation;
 using DrasaZa.MonoSingleton;
 using UnityEngine;
 using UnityEngine.Events;

@@ -1,5 +1,4 @@
 using System;
-using DrasaZa.Common;
 using UnityEngine;
 using UnityEngine.Networking;
 

@@ -1,7 +1,6 @@
 using DrasaZa;
 using DrasaZa.InputSystem;
 using DrasaZa.MonoSingleton;
-using DrasaZa.XMLDataForABC;
 using UnityEngine;
 namespace DrasaZa.PK
 {

@@ -5,10 +5,8 @@ using DG.Tweening;
 using DrasaZa.AudioSystem;
 using DrasaZa.MonoSingleton;
 using DrasaZa.Networking;
-using DrasaZa.ProgressBar;
-using DrasaZa.SceneSystem;
 using DrasaZa.TalkingData;
-using DrasaZa.Toggle;
+using static DrasaZa.Picture.LogicFunction;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.SceneManagement;
@@ -1882,7 +1880,7 @@ namespace DrasaZa.Picture
                 // The same comma list is passed both to build the audio path and as the score
                 // string.
                 StartCoroutine(GARTARIX.My.PostAddAudioServer(ABCGDM.My.currentInputBookID, "0", GARTARIX.My.CreateAudioPath(scorestring),
-                    scorestring));
+                    scorestring, null));
 
                 GM.My.SetGameObjectSelfActive("EmptyWaiting", true);
                 // Shows the waiting overlay for a fixed second before leaving the scene.

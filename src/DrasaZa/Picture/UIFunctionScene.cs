@@ -3,7 +3,6 @@ using UnityEngine.UI;
 
 using UnityEngine.SceneManagement;
 using DrasaZa;
-using DrasaZa.Record;
 namespace DrasaZa.Picture
 {
     /// <summary>
