@@ -17,7 +17,6 @@ using Microsoft.AspNetCore.Hosting.Server;
 using Microsoft.AspNetCore.Hosting.Server.Features;
 using Microsoft.AspNetCore.Http;
 using Microsoft.Extensions.DependencyInjection;
-using Microsoft.Extensions.Logging;
 
 namespace StandIn.Server
 {
@@ -69,13 +68,15 @@ namespace StandIn.Server
             Catalogue = new Catalogue(dataDir);
             State = new ServerState(Catalogue);
 
-            var builder = WebApplication.CreateSlimBuilder(new WebApplicationOptions
+            // An empty builder: no configuration files, environment settings or file watchers,
+            // so tests can start many servers in one process.
+            var builder = WebApplication.CreateEmptyBuilder(new WebApplicationOptions
             {
                 ApplicationName = typeof(ServerInstance).Assembly.GetName().Name,
                 ContentRootPath = dataDir,
             });
-            builder.Logging.ClearProviders();
-            builder.WebHost.UseKestrel(o => o.Listen(IPAddress.Loopback, port));
+            builder.WebHost.UseKestrelCore().ConfigureKestrel(o => o.Listen(IPAddress.Loopback, port));
+            builder.Services.AddRoutingCore();
             app = builder.Build();
 
             var api = new Api(app, State, Catalogue);
