@@ -33,17 +33,22 @@ namespace StandIn.Host
                 new GameObject("FTEVideoManger").AddComponent<FTEVideoManger>();
         }
 
-        /// <summary>Creates the boot object of the first scene: GM, GDM, ABCGDM, GARTARIX and RestMonitoring.</summary>
+        /// <summary>Creates the boot object of the first scene: GM, its sound player (AudioPlayerSign: ABCGDM and GARTARIX use
+        /// player 0 of the group named after this object for the app's whole life), GDM, ABCGDM, GARTARIX and RestMonitoring.
+        /// As a scene load does, every component exists before the first Awake runs (so GM.Awake finds GDM and ABCGDM).</summary>
         public static GameObject CreateBootObject()
         {
             SceneManager.sceneLoaded -= OnSceneLoaded;
             SceneManager.sceneLoaded += OnSceneLoaded;
             var boot = new GameObject("GM");
+            boot.SetActive(false);
             boot.AddComponent<GM>();
+            boot.AddComponent<DrasaZa.AudioSystem.AudioPlayerSign>();
             boot.AddComponent<GDM>();
             boot.AddComponent<ABCGDM>();
             boot.AddComponent<GARTARIX>();
             boot.AddComponent<RestMonitoring>();
+            boot.SetActive(true);
             return boot;
         }
     }

@@ -1,6 +1,8 @@
 using System;
 using System.Collections;
 using UnityEngine;
+using DrasaZa;
+using DrasaZa.Picture;
 
 /// <summary>
 /// 翻页方向
@@ -12,8 +14,10 @@ public enum FlipMode
 }
 
 /// <summary>
-/// 自动翻页 (on "BookController"): FlipPage runs a page turn over AnimationFramesCount frames,
-/// isFlipping is true meanwhile, and onEnd runs when it is over.
+/// 自动翻页 (on "BookController"): FlipPage curls the page of the picture-book manager in the scene
+/// over AnimationFramesCount frames, forward (right page to the left) when the chosen page is after
+/// the last one and back otherwise, then releases it so the manager's Flip runs onEnd.
+/// isFlipping is true meanwhile.
 /// </summary>
 public class AutoFlip : MonoBehaviour
 {
@@ -30,20 +34,59 @@ public class AutoFlip : MonoBehaviour
 
     public void FlipPage(object page, Action onEnd)
     {
+        isFlipping = true;
         StartCoroutine(Flip(onEnd));
     }
 
     IEnumerator Flip(Action onEnd)
     {
-        isFlipping = true;
+        bool rightToLeft = ABCGDM.My.CurrentChooseNumber > ABCGDM.My.LastChooseNumber;
+        Vector3 ebl, ebr;
+        Action<Vector3> drag, update;
+        Action<Action<int>, Action> release;
+        PictureBookManager book = FindObjectOfType<PictureBookManager>();
+        if (book != null)
+        {
+            ebl = book.EndBottomLeft;
+            ebr = book.EndBottomRight;
+            drag = rightToLeft ? (Action<Vector3>)book.DragRightPageToPoint : book.DragLeftPageToPoint;
+            update = rightToLeft ? (Action<Vector3>)book.UpdateBookRTLToPoint : book.UpdateBookLTRToPoint;
+            release = (back, end) => book.ReleasePage(back, end);
+        }
+        else
+        {
+            FTEPictureBookManager fte = FindObjectOfType<FTEPictureBookManager>();
+            ebl = fte.EndBottomLeft;
+            ebr = fte.EndBottomRight;
+            drag = rightToLeft ? (Action<Vector3>)fte.DragRightPageToPoint : fte.DragLeftPageToPoint;
+            update = rightToLeft ? (Action<Vector3>)fte.UpdateBookRTLToPoint : fte.UpdateBookLTRToPoint;
+            release = (back, end) => fte.ReleasePage(back, end);
+        }
+
+        // The corner travels along a parabola from one bottom corner over the middle of the book
+        // towards the other (0.9 of the half width and of the depth below the middle).
+        float xc = (ebr.x + ebl.x) / 2;
+        float xl = (ebr.x - ebl.x) / 2 * 0.9f;
+        float h = Mathf.Abs(ebr.y) * 0.9f;
+        float dx = xl * 2 / AnimationFramesCount * (rightToLeft ? -1 : 1);
+        float x = rightToLeft ? xc + xl : xc - xl;
+        drag(new Vector3(x, -h, 0));
         for (int i = 0; i < AnimationFramesCount; i++)
         {
+            update(new Vector3(x, -h / (xl * xl) * (x - xc) * (x - xc), 0));
             yield return null;
+            x += dx;
         }
-        isFlipping = false;
-        if (onEnd != null)
+
+        // Released past the middle, the manager tweens the page over and its Flip runs onEnd and
+        // clears isFlipping; a page that springs back ends the turn too.
+        release(n =>
         {
-            onEnd();
-        }
+            isFlipping = false;
+            if (onEnd != null)
+            {
+                onEnd();
+            }
+        }, onEnd);
     }
 }

@@ -319,19 +319,13 @@ namespace DrasaZa
         /// </summary>
         public static IEnumerator Ping(string ip, Action<float> pingEnd)
         {
-            float time = -1;
-            using (System.Net.NetworkInformation.Ping ping = new System.Net.NetworkInformation.Ping())
+            UnityEngine.Ping ping = new UnityEngine.Ping(ip);
+            float start = Time.realtimeSinceStartup;
+            while (!ping.isDone && Time.realtimeSinceStartup - start < 2f)
             {
-                System.Threading.Tasks.Task<System.Net.NetworkInformation.PingReply> task = ping.SendPingAsync(ip, 2000);
-                while (!task.IsCompleted)
-                {
-                    yield return null;
-                }
-                if (task.Status == System.Threading.Tasks.TaskStatus.RanToCompletion && task.Result.Status == System.Net.NetworkInformation.IPStatus.Success)
-                {
-                    time = task.Result.RoundtripTime;
-                }
+                yield return null;
             }
+            float time = ping.isDone ? ping.time : -1;
             if (pingEnd != null)
             {
                 pingEnd(time);

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine: the host's touch input — EngineLoop.Click / PointerDown / PointerUp send the
 // pointer events that Unity's touch input module sends for one finger on a GameObject, and PressBack presses
-// the Android Back key (Escape) for the next frame.
+// the Android Back key (Escape) for the next frame. With a Collider on the object it also gets the OnMouse* messages
+// that Unity sends for a touch (mouse simulated by touches). ClickGUI presses an IMGUI button by its label.
 using System;
 using UnityEngine.EventSystems;
 
@@ -49,6 +50,8 @@ namespace UnityEngine
                 ExecuteEvents.Execute(t.gameObject, data, ExecuteEvents.pointerEnterHandler);
             data.pointerEnter = go;
 
+            SendMouse(go, "OnMouseEnter");
+            SendMouse(go, "OnMouseDown");
             var pressed = ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerDownHandler);
             data.pointerPress = pressed ?? ExecuteEvents.GetEventHandler<IPointerClickHandler>(go);
         }
@@ -80,6 +83,9 @@ namespace UnityEngine
                 // On a touch screen lifting the finger also leaves the object.
                 ExecuteEvents.ExecuteHierarchy(data.pointerEnter ?? go, data, ExecuteEvents.pointerExitHandler);
                 data.pointerEnter = null;
+                SendMouse(go, "OnMouseUp");
+                SendMouse(go, "OnMouseUpAsButton");
+                SendMouse(go, "OnMouseExit");
             }
             finally
             {
@@ -92,6 +98,29 @@ namespace UnityEngine
         public static void PressBack()
         {
             Input.SetKeyDown(KeyCode.Escape);
+        }
+
+        /// <summary>Presses the IMGUI button labelled label: one OnGUI pass over the enabled behaviours of active
+        /// objects, in which GUI.Button with that label returns true.</summary>
+        public static void ClickGUI(string label)
+        {
+            GUI.pressed = label;
+            try
+            {
+                foreach (GameObject go in new System.Collections.Generic.List<GameObject>(LiveObjects()))
+                    if (go.activeInHierarchy)
+                        foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>())
+                            if (mb.enabled && Messages.Find(mb.GetType(), "OnGUI") is System.Reflection.MethodInfo m) Call(mb, m);
+            }
+            finally { GUI.pressed = null; }
+        }
+
+        /// <summary>Unity sends OnMouse* only to an object with a Collider (active, to enabled behaviours).</summary>
+        static void SendMouse(GameObject go, string message)
+        {
+            if (Object.IsNull(go) || !go.activeInHierarchy || go.GetComponent<Collider>() == null) return;
+            foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>())
+                if (mb.enabled && Messages.Find(mb.GetType(), message) is System.Reflection.MethodInfo m) Call(mb, m);
         }
 
         static void SetTouch(Vector2 position, TouchPhase phase)
@@ -107,7 +136,9 @@ namespace UnityEngine
             _ = Input.touchCount;
             OnFrameEnd += () =>
             {
-                if (heldPointer != null && heldTarget != null) SetTouch(heldPointer.position, TouchPhase.Stationary);
+                if (heldPointer == null || heldTarget == null) return;
+                SetTouch(heldPointer.position, TouchPhase.Stationary);
+                SendMouse(heldTarget, "OnMouseDrag");
             };
             OnReset += () => { heldPointer = null; heldTarget = null; };
         }

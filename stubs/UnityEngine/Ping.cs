@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine: UnityEngine.Ping. There is no internet here: only loopback addresses are pinged
-// (for real); a ping to any other address never gets an answer (isDone stays false, time -1), as in Unity.
+// (for real); an address that STANDIN_HOSTS names ("203.0.113.10=127.0.0.1") is pinged at its target there; a ping
+// to any other address never gets an answer (isDone stays false, time -1), as in Unity.
 using System.Net;
-using System.Threading.Tasks;
 
 namespace UnityEngine
 {
@@ -13,21 +13,23 @@ namespace UnityEngine
         public Ping(string address)
         {
             ip = address;
+            foreach (string entry in (System.Environment.GetEnvironmentVariable("STANDIN_HOSTS") ?? "").Split(','))
+                if (entry.Split('=')[0].Trim() == address && entry.Contains("=")) address = entry.Split('=')[1].Split(':')[0].Trim();
             if (IPAddress.TryParse(address, out IPAddress addr) && IPAddress.IsLoopback(addr))
-                Task.Run(async () =>
+                try
                 {
-                    try
+                    // Answered at once: a loopback reply takes well under a frame.
+                    using (System.Net.NetworkInformation.Ping p = new System.Net.NetworkInformation.Ping())
                     {
-                        using (System.Net.NetworkInformation.Ping p = new System.Net.NetworkInformation.Ping())
+                        var reply = p.Send(addr, 2000);
+                        if (reply.Status == System.Net.NetworkInformation.IPStatus.Success)
                         {
-                            var reply = await p.SendPingAsync(addr, 2000);
-                            if (reply.Status != System.Net.NetworkInformation.IPStatus.Success) return;
                             roundTrip = (int)reply.RoundtripTime;
                             done = true;
                         }
                     }
-                    catch (System.Exception) { }
-                });
+                }
+                catch (System.Exception) { }
         }
 
         public bool isDone => done;

@@ -487,7 +487,7 @@ namespace DrasaZa.FM
                 // stored clips can change between passes.
                 AudioClip[] audioClips = new AudioClip[assetsDic[MonoSingletonDontDestroy<ABCGDM>.My.currentFMMenuNumber].audioDictionary.Count];
                 assetsDic[MonoSingletonDontDestroy<ABCGDM>.My.currentFMMenuNumber].audioDictionary.Values.CopyTo(audioClips, 0);
-                audio.PlayOrPause(currentAudioNumber, audioClips, PlayType.Normal, () =>
+                audio.PlayOrPause(currentAudioNumber, audioClips, PlayType.Down, () =>
                 {
                     //播放按钮状态切换
                     play.sprite = MonoSingletonDontDestroy<ABCGDM>.My.playFM;

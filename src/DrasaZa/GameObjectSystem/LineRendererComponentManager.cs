@@ -71,7 +71,7 @@ namespace DrasaZa.GameObjectSystem
                 Vector3 end = MyComponent.GetPosition(currentPostionIndex - 1);
                 for (int i = 0; i < 4; i++)
                 {
-                    Vector3 pos = GlobalFunctionStatic.BezierPathCalculation(start, pointA, pointB, end, 0 * i);
+                    Vector3 pos = GlobalFunctionStatic.BezierPathCalculation(start, pointA, pointB, end, i / 3f);
                     MyComponent.SetPosition(currentPostionIndex - 4 + i, pos);
                 }
             }

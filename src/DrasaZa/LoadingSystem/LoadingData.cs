@@ -47,10 +47,8 @@ namespace DrasaZa.LoadingSystem
         /// <param name="currentMainSceneName">当前主要场景的名称</param>
         /// <param name="currentCommonSceneName">当前公用场景的名称</param>
         /// <param name="currentLoadingSceneName">当前Loading场景名称</param>
-        public LoadingData(string currentMainSceneName, string currentCommonSceneName, string currentLoadingSceneName)
+        public LoadingData(string currentMainSceneName, string currentCommonSceneName, string currentLoadingSceneName) : this()
         {
-            // This form leaves all three IDs at 0 instead of -1, so a page with ID 0 cannot be
-            // told apart from unset.
             this.currentMainSceneName = currentMainSceneName;
             this.currentCommonSceneName = currentCommonSceneName;
             this.currentLoadingSceneName = currentLoadingSceneName;

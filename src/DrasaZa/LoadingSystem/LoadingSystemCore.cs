@@ -293,9 +293,7 @@ namespace DrasaZa.LoadingSystem
                                 , loadingData.currentCommonSceneName
                                 , loadingData.currentLoadingSceneName);
 
-                // The ++ and -- assume ids follow one another; after a branch the next id can be
-                // higher than currentID + 1, and the current entry then goes out of step.
-                currentID++;
+                currentID = loadingData.currentID;
             }
         }
 
@@ -313,7 +311,7 @@ namespace DrasaZa.LoadingSystem
                                 , loadingData.currentCommonSceneName
                                 , loadingData.currentLoadingSceneName);
 
-                currentID--;
+                currentID = loadingData.currentID;
             }
         }
 

@@ -911,7 +911,7 @@ namespace DrasaZa.Picture
             {
                 StartCoroutine(GARTARIX.My.GetZipJson((LyricsRoot LyricsRoot) =>
                 {
-                    uiFunctionLyrics.PlayLyrics(lyricsRoot.pages[ABCGDM.My.CurrentChooseNumber].sections[0].words);
+                    uiFunctionLyrics.PlayLyrics(LyricsRoot.pages[ABCGDM.My.CurrentChooseNumber].sections[0].words);
                     isJson = true;
                 }));
             }

@@ -711,7 +711,7 @@ namespace DrasaZa.Picture
             {
                 StartCoroutine(GARTARIX.My.GetZipJson((LyricsRoot LyricsRoot) =>
                 {
-                    uiFunctionLyrics.PlayLyrics(lyricsRoot.pages[ABCGDM.My.CurrentChooseNumber].sections[0].words);
+                    uiFunctionLyrics.PlayLyrics(LyricsRoot.pages[ABCGDM.My.CurrentChooseNumber].sections[0].words);
 
                     isJson = true;
                 }));
@@ -1713,11 +1713,11 @@ namespace DrasaZa.Picture
 
             string scorestring = null;
 
-            // Reads pages 1 to 8 only, giving e.g. "90,85,70,0,0,0,0,0" with no trailing comma. A
-            // missing key reads as 0, and each key is then set to -1.
+            // Reads pages 1 to 8 only, giving e.g. "90,85,70,,,,," with no trailing comma. A
+            // missing key reads as empty, and each key is then set to -1.
             for (int i = 1; i < 9; i++)
             {
-                scorestring += PlayerPrefs.GetInt(ABCGDM.My.currentInputBookID + "_" + i).ToString();
+                scorestring += PlayerPrefs.GetString(ABCGDM.My.currentInputBookID + "_" + i);
                 PlayerPrefs.SetInt(ABCGDM.My.currentInputBookID + "_" + i, -1);
 
                 if (i != 8)
@@ -2050,8 +2050,8 @@ namespace DrasaZa.Picture
         #region FTE
         private void FTEInit()
         {
-            // The two-finger guide appears only in the scene named ReadWordsFTE.
-            if (SceneManager.GetActiveScene().name == "ReadWordsFTE")
+            // The two-finger guide appears only in the tutorial scene FTEReadWords.
+            if (SceneManager.GetActiveScene().name == "FTEReadWords")
             {
                 GM.My.GetGameObject("FTETwoFingers").SetActive(true);
             }

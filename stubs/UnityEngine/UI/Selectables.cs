@@ -142,10 +142,10 @@ namespace UnityEngine.UI
             RefreshShownValue();
         }
 
+        // As in the UI of Unity 2017–2018: the value is kept (shown clamped), so setting it afterwards raises a change.
         public void ClearOptions()
         {
             m_Options.Clear();
-            m_Value = 0;
             RefreshShownValue();
         }
 
