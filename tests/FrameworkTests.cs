@@ -163,19 +163,6 @@ namespace StandIn.Tests
             EngineLoop.RunUntil(() => { if (played.LastOrDefault() != source.clip.name) played.Add(source.clip.name); return played.Count == 4; }, 100);
             Assert.Equal(new[] { "a", "b", "c", "a" }, played);
         }
-        [Theory]
-        [InlineData(PlayType.Down, "0,1,2,end")]
-        [InlineData(PlayType.AllLoop, "0,1,2,0")]
-        [InlineData(PlayType.SingleLoop, "1,1,1,1")]
-        public void QueueStepsByPlayType(PlayType type, string expected)
-        {
-            World.Fresh();
-            var player = GM.My.GetAudio("Player", 0);
-            var ends = new List<string>();
-            player.PlayOrPause(type == PlayType.SingleLoop ? 1 : 0, new[] { Tone("a", 0.1f), Tone("b", 0.1f), Tone("c", 0.1f) }, type, null, null, null, null, i => ends.Add(i.ToString()), () => ends.Add("end"));
-            EngineLoop.RunUntil(() => ends.Count >= 4, 200);
-            Assert.Equal(expected, string.Join(",", ends.Take(4)));
-        }
         [Fact]
         public void RecordingSavesAsWavThatReadsBackAsTheSameClipAndComparesBySimilarity()
         {

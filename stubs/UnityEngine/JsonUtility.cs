@@ -207,6 +207,20 @@ namespace UnityEngine
             return o;
         }
 
+        /// <summary>An array or List of the given type holding the items (also used by the prefab loader).</summary>
+        internal static object MakeCollection(Type type, Type elem, List<object> items)
+        {
+            if (type.IsArray)
+            {
+                Array a = Array.CreateInstance(elem, items.Count);
+                for (int i = 0; i < items.Count; i++) a.SetValue(items[i], i);
+                return a;
+            }
+            IList list = (IList)Activator.CreateInstance(type);
+            foreach (object item in items) list.Add(item);
+            return list;
+        }
+
         static object ReadValue(JToken token, object current, Type type, int depth)
         {
             if (type == typeof(string))
@@ -252,15 +266,7 @@ namespace UnityEngine
                     foreach (JToken item in arr) items.Add(ReadValue(item, DefaultOf(elem), elem, depth));
                 else if (current != null)
                     return current;
-                if (type.IsArray)
-                {
-                    Array a = Array.CreateInstance(elem, items.Count);
-                    for (int i = 0; i < items.Count; i++) a.SetValue(items[i], i);
-                    return a;
-                }
-                IList list = (IList)Activator.CreateInstance(type);
-                foreach (object item in items) list.Add(item);
-                return list;
+                return MakeCollection(type, elem, items);
             }
             // nested serializable object
             object target = current ?? NewInstance(type);

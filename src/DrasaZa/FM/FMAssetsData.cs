@@ -9,9 +9,10 @@ namespace DrasaZa.FM
         public int id;//id
         public Sprite image;//图片
         /// <summary>
-        /// Clips are keyed by int, so adding a clip under a key that already exists throws.
+        /// Clips are keyed by int, so adding a clip under a key that already exists throws. Sorted by
+        /// track number, so the queue plays the tracks in order whichever download ends first.
         /// </summary>
-        public Dictionary<int, AudioClip> audioDictionary = new Dictionary<int, AudioClip>();//字典音频
+        public SortedDictionary<int, AudioClip> audioDictionary = new SortedDictionary<int, AudioClip>();//字典音频
         public FMAssetsData(int id)
         {
             this.id = id;
