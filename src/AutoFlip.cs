@@ -14,6 +14,30 @@ public enum FlipMode
 }
 
 /// <summary>
+/// Page-curl maths that both picture-book managers take in with `using static LogicFunction;`.
+/// </summary>
+public static class LogicFunction
+{
+    /// <summary>
+    /// 翻页几何: c is where the dragged page corner is, bookCorner the bottom corner it left.
+    /// The fold is the perpendicular bisector of c and bookCorner: it passes their midpoint t0
+    /// and meets the bottom edge (y = bookCorner.y) at t1. Returns the angle of t0 -> t1 in
+    /// degrees; a corner that has not left the bottom edge gives a vertical fold (90).
+    /// </summary>
+    public static float Calc_T0_T1_Angle(Vector3 c, Vector3 bookCorner, out Vector3 t1)
+    {
+        Vector3 t0 = (c + bookCorner) / 2;
+        float dy = bookCorner.y - t0.y;
+        float dx = bookCorner.x - t0.x;
+        // Walking from t0 along the bisector down to the bottom edge moves x by -dy * dy / dx.
+        t1 = new Vector3(dx == 0 ? t0.x : t0.x - dy * dy / dx, bookCorner.y, 0);
+        if (dy == 0)
+            return 90;
+        return Mathf.Atan2(t1.y - t0.y, t1.x - t0.x) * Mathf.Rad2Deg;
+    }
+}
+
+/// <summary>
 /// 自动翻页 (on "BookController"): FlipPage curls the page of the picture-book manager in the scene
 /// over AnimationFramesCount frames, forward (right page to the left) when the chosen page is after
 /// the last one and back otherwise, then releases it so the manager's Flip runs onEnd.

@@ -30,8 +30,19 @@ public class Log : MonoSingletonDontDestroy<Log>
     /// <summary>
     /// 轨迹LOG的下标(logs的序号)，传给PostDebug(int, params string[])
     /// </summary>
-    public static class ELo { public const int Mj_Log = 0, MH_NThrowHttp = 1; }
-    public static class DebugLevel { public const int Info = 2; }
+    public static class ELo
+    {
+        public const int Mj_Log = 0;
+        public const int MH_NThrowHttp = 1;
+    }
+
+    /// <summary>
+    /// 调试信息的轨迹LOG下标
+    /// </summary>
+    public static class DebugLevel
+    {
+        public const int Info = 2;
+    }
 
     /// <summary>
     /// 记录错误信息

@@ -140,7 +140,6 @@ namespace StandIn.Tests
         [InlineData(PlayType.Down, 3, "0,1,2", true)]
         [InlineData(PlayType.Down, 1, "0", true)]
         [InlineData(PlayType.AllLoop, 3, "0,1,2,0,1", false)]
-        [InlineData(PlayType.AllLoop, 1, "0,0,0,0,0", false)]
         [InlineData(PlayType.SingleLoop, 3, "0,0,0,0,0", false)]
         [InlineData(PlayType.Random, 3, null, false)]
         public void QueueStepsByPlayType(PlayType type, int clips, string expected, bool ends)

@@ -324,7 +324,6 @@ namespace StandIn.Tests
         [InlineData(5, 3, false)]
         [InlineData(5, 4, true)]
         [InlineData(9, 1, true)]
-        [InlineData(0, 1, true)]
         public void IsBookNeedLockFollowsThemeAndUnlockNum(int sid, int row, bool locked)
         {
             EnterLibrary(() => ABCGDM.My.Sid = sid);

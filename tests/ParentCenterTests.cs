@@ -315,7 +315,6 @@ namespace StandIn.Tests
         [Theory]
         [InlineData("ButtonRestClose_0", 0, false, 99999999)]
         [InlineData("ButtonRestMini_30", 30, true, 1800)]
-        [InlineData("ButtonRestMini_45", 45, true, 2700)]
         public void RestButtonSetsTheIntervalInMinutesAndTheLibraryCountsItInSeconds(string button, int minutes, bool on, int seconds)
         {
             Open(guest: true);

@@ -60,7 +60,6 @@ namespace AndroidStandIns
         public string nonceStr;
         public string timeStamp;
         public string sign;
-        public string extData;
 
         public bool checkArgs()
         {

@@ -81,8 +81,6 @@ namespace UnityEngine
 
         public static RuntimePlatform platform => RuntimePlatform.Android;
 
-        public static bool isPlaying => true;
-
         public static NetworkReachability internetReachability =>
             string.Equals(Environment.GetEnvironmentVariable("STANDIN_NETWORK"), "none", StringComparison.OrdinalIgnoreCase)
                 ? NetworkReachability.NotReachable

@@ -222,11 +222,6 @@ namespace UnityEngine
             if (playing) paused = true;
         }
 
-        public void UnPause()
-        {
-            if (paused) paused = false;
-        }
-
         public void Stop()
         {
             playing = false;

@@ -50,14 +50,6 @@ namespace UnityEngine
             return target;
         }
 
-        public static void FromJsonOverwrite(string json, object objectToOverwrite)
-        {
-            if (string.IsNullOrEmpty(json)) return;
-            if (objectToOverwrite == null) throw new ArgumentNullException(nameof(objectToOverwrite));
-            JObject root = ParseObject(json);
-            ReadObject(root, ref objectToOverwrite, objectToOverwrite.GetType(), 0);
-        }
-
         static JObject ParseObject(string json)
         {
             JToken token;

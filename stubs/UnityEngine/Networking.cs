@@ -43,7 +43,6 @@ namespace UnityEngine.Networking
         public bool isDone => done;
         public string error => done ? errorText : null;
         public bool isNetworkError => done && networkError;
-        public bool isHttpError => done && !networkError && code >= 400;
         public long responseCode => code;
 
         internal float downloadProgress

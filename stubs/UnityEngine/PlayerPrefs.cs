@@ -58,24 +58,15 @@ namespace UnityEngine
             File.WriteAllText(Path.Combine(Application.persistentDataPath, FileName), root.ToString());
         }
 
-        public static bool HasKey(string key) { lock (values) return Values.ContainsKey(key); }
         public static void DeleteKey(string key) { lock (values) Values.Remove(key); }
-        public static void DeleteAll() { lock (values) Values.Clear(); }
 
         public static void SetInt(string key, int value) { lock (values) Values[key] = value; }
-        public static void SetFloat(string key, float value) { lock (values) Values[key] = value; }
         public static void SetString(string key, string value) { lock (values) Values[key] = value ?? ""; }
 
         public static int GetInt(string key) => GetInt(key, 0);
         public static int GetInt(string key, int defaultValue)
         {
             lock (values) return Values.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
-        }
-
-        public static float GetFloat(string key) => GetFloat(key, 0f);
-        public static float GetFloat(string key, float defaultValue)
-        {
-            lock (values) return Values.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
         }
 
         public static string GetString(string key) => GetString(key, "");

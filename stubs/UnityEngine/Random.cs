@@ -7,8 +7,6 @@ namespace UnityEngine
     {
         static System.Random rng = new System.Random();
 
-        public static void InitState(int seed) { rng = new System.Random(seed); }
-
         public static int Range(int min, int max)
         {
             if (max <= min) return min;
@@ -21,7 +19,5 @@ namespace UnityEngine
             float t = (float)(rng.Next(0, 1 << 24) / (double)((1 << 24) - 1));
             return min + (max - min) * t;
         }
-
-        public static float value => Range(0f, 1f);
     }
 }

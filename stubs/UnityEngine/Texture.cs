@@ -98,7 +98,6 @@ namespace UnityEngine
     public struct WebCamDevice
     {
         public string name { get; internal set; }
-        public bool isFrontFacing { get; internal set; }
     }
 
     public sealed class WebCamTexture : Texture

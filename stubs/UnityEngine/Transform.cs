@@ -67,8 +67,6 @@ namespace UnityEngine
 
         public void SetAsFirstSibling() { MoveSibling(0); }
 
-        public void SetAsLastSibling() { MoveSibling(int.MaxValue); }
-
         void MoveSibling(int index)
         {
             if (ParentRaw == null) return;

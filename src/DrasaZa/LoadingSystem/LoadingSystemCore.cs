@@ -172,8 +172,8 @@ namespace DrasaZa.LoadingSystem
         /// <returns></returns>
         public bool IsHaveNext()
         {
-            // nextID 0 means no next entry, which works because entry 0 can never be a forward
-            // target.
+            // nextID 0 or less means no next entry, which works because entry 0 can never be a
+            // forward target.
             return (loadingList[currentID].nextID > 0
                     && loadingList.Count > loadingList[currentID].nextID);
         }

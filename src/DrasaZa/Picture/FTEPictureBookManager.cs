@@ -6,7 +6,7 @@ using DrasaZa.AudioSystem;
 using DrasaZa.MonoSingleton;
 using DrasaZa.Networking;
 using DrasaZa.TalkingData;
-using static DrasaZa.Picture.LogicFunction;
+using static LogicFunction;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.SceneManagement;

@@ -8,7 +8,7 @@ using DG.Tweening;
 using DrasaZa.AudioSystem;
 using DrasaZa.MonoSingleton;
 using UnityEngine.Events;
-using static DrasaZa.Picture.LogicFunction;
+using static LogicFunction;
 using DrasaZa.GameObjectSystem;
 using UnityEngine.SceneManagement;
 using System.Text;
