@@ -11,8 +11,6 @@ namespace AndroidStandIns
     public sealed class WXAPIFactory
     {
         public static IWXAPI createWXAPI(object context, string appId) { return new IWXAPI(appId); }
-
-        public static IWXAPI createWXAPI(object context, string appId, bool checkSignature) { return new IWXAPI(appId); }
     }
 
     [JavaClass("com.tencent.mm.opensdk.openapi.IWXAPI")]

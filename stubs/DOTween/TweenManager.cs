@@ -72,8 +72,6 @@ namespace DG.Tweening.Core
             };
         }
 
-        internal static int ActiveCount => tweens.Count;
-
         public static T Add<T>(T tween) where T : Tween
         {
             if (runner == null)

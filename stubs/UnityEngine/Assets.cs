@@ -9,13 +9,7 @@ namespace UnityEngine
     {
         readonly byte[] data;
 
-        public TextAsset() : this("") { }
-
-        public TextAsset(string text) { data = Encoding.UTF8.GetBytes(text ?? ""); }
-
         internal TextAsset(byte[] bytes) { data = bytes ?? new byte[0]; }
-
-        public byte[] bytes => (byte[])data.Clone();
 
         public string text
         {

@@ -9,7 +9,6 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour Owner;
-        internal IEnumerator Routine;
         internal string MethodName;
         internal readonly Stack<IEnumerator> Stack = new Stack<IEnumerator>();
         internal bool Done;
@@ -34,7 +33,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + (Object.IsNull(owner) ? "null" : owner.name) + "' is inactive!");
                 return null;
             }
-            Coroutine co = new Coroutine { Owner = owner, Routine = routine, MethodName = methodName };
+            Coroutine co = new Coroutine { Owner = owner, MethodName = methodName };
             co.Stack.Push(routine);
             running.Add(co);
             Step(co);
@@ -158,12 +157,6 @@ namespace UnityEngine
                 else EngineLoop.Call(e.Owner, m);
             }
             entries.RemoveAll(x => x.Cancelled);
-        }
-
-        internal static void Cancel(MonoBehaviour owner, string method)
-        {
-            foreach (Entry e in entries)
-                if (e.Owner == (object)owner && e.Method == method) e.Cancelled = true;
         }
 
         internal static void CancelAll(MonoBehaviour owner)

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: UnityEngine.Events — UnityAction and UnityEvent with runtime listeners
-// (AddListener / RemoveListener / RemoveAllListeners / Invoke).
+// (AddListener / Invoke).
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
@@ -20,24 +20,14 @@ namespace UnityEngine.Events
 
         internal void AddCall(Delegate d) { if (d != null) Calls.Add(d); }
 
-        internal void RemoveCall(Delegate d)
-        {
-            if (d == null) return;
-            // Like Unity: removes every registration of the same target and method.
-            Calls.RemoveAll(c => c.Target == d.Target && c.Method == d.Method);
-        }
-
         // Listeners added or removed while the event runs take effect from the next Invoke.
         internal Delegate[] Snapshot() => Calls.ToArray();
-
-        public void RemoveAllListeners() { Calls.Clear(); }
     }
 
     [Serializable]
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction call) { AddCall(call); }
-        public void RemoveListener(UnityAction call) { RemoveCall(call); }
 
         public void Invoke()
         {
@@ -49,7 +39,6 @@ namespace UnityEngine.Events
     public abstract class UnityEvent<T0> : UnityEventBase
     {
         public void AddListener(UnityAction<T0> call) { AddCall(call); }
-        public void RemoveListener(UnityAction<T0> call) { RemoveCall(call); }
 
         public void Invoke(T0 arg0)
         {

@@ -137,17 +137,6 @@ namespace UnityEngine
             return list.ToArray();
         }
 
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = rectTransform; t != null; t = t.ParentRaw)
-            {
-                if (!t.gameObject.ActiveInTree) continue;
-                T found = t.gameObject.GetComponent<T>();
-                if (found != null) return found;
-            }
-            return default(T);
-        }
-
         /// <summary>This object and its descendants, depth first; inactive subtrees skipped unless includeInactive.</summary>
         internal IEnumerable<GameObject> Walk(bool includeInactive)
         {

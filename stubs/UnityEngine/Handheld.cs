@@ -2,9 +2,9 @@
 // indicator is only a flag.
 namespace UnityEngine
 {
-    public enum AndroidActivityIndicatorStyle { DontShow = -1, Large = 0, InversedLarge = 1, Small = 2, InversedSmall = 3 }
-    public enum FullScreenMovieControlMode { Full = 0, Minimal = 1, CancelOnInput = 2, Hidden = 3 }
-    public enum FullScreenMovieScalingMode { None = 0, AspectFit = 1, AspectFill = 2, Fill = 3 }
+    public enum AndroidActivityIndicatorStyle { DontShow = -1, Large = 0 }
+    public enum FullScreenMovieControlMode { Full = 0, CancelOnInput = 2 }
+    public enum FullScreenMovieScalingMode { Fill = 3 }
 
     public class Handheld
     {

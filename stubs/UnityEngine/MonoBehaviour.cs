@@ -50,19 +50,11 @@ namespace UnityEngine
         /// <summary>Stops the coroutines of this behaviour that were started with this method name.</summary>
         public void StopCoroutine(string methodName) { Coroutines.Stop(this, co => co.MethodName == methodName); }
 
-        public void StopCoroutine(IEnumerator routine) { Coroutines.Stop(this, co => co.Routine == routine); }
-
-        public void StopCoroutine(Coroutine routine) { Coroutines.Stop(this, co => co == routine); }
-
         public void StopAllCoroutines() { Coroutines.StopAll(this); }
-
-        public void Invoke(string methodName, float time) { Invokes.Add(this, methodName, time, -1f); }
 
         public void InvokeRepeating(string methodName, float time, float repeatRate) { Invokes.Add(this, methodName, time, repeatRate); }
 
         public void CancelInvoke() { Invokes.CancelAll(this); }
-
-        public void CancelInvoke(string methodName) { Invokes.Cancel(this, methodName); }
 
         public static void print(object message) { Debug.Log(message); }
     }

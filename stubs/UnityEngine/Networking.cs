@@ -27,7 +27,6 @@ namespace UnityEngine.Networking
         internal long BytesReceived;
         internal long BytesExpected = -1;
         internal Task Running;
-        internal string StatusText;
 
         internal UnityWebRequest(string url, string method)
         {
@@ -429,7 +428,6 @@ namespace UnityEngine.Networking
                                     Interlocked.Add(ref request.BytesReceived, read);
                                 }
                             }
-                            request.StatusText = response.ReasonPhrase;
                             string failureText = status >= 400 ? "HTTP/1.1 " + status + " " + response.ReasonPhrase : null;
                             request.Finish(status, buffer.ToArray(), response.Content.Headers.ContentType?.ToString(), failureText, false);
                             return;

@@ -75,8 +75,6 @@ namespace UnityEngine
 
         // ---- instantiate ----
 
-        public static Object Instantiate(Object original) { return InstantiateCore(original, null); }
-
         public static Object Instantiate(Object original, Transform parent) { return InstantiateCore(original, parent); }
 
         public static T Instantiate<T>(T original) where T : Object { return (T)InstantiateCore(original, null); }

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: UnityEngine.Random (Range with Unity's bounds: int max exclusive, float max inclusive).
+// Stand-in for the Unity engine: UnityEngine.Random (Range with Unity's bounds: int max exclusive).
 using System;
 
 namespace UnityEngine
@@ -11,13 +11,6 @@ namespace UnityEngine
         {
             if (max <= min) return min;
             return rng.Next(min, max);
-        }
-
-        public static float Range(float min, float max)
-        {
-            // Inclusive of both ends, as Unity documents.
-            float t = (float)(rng.Next(0, 1 << 24) / (double)((1 << 24) - 1));
-            return min + (max - min) * t;
         }
     }
 }

@@ -65,10 +65,6 @@ namespace UnityEngine.SceneManagement
         }
 
         /// <summary>Loads on the next frame, as Unity does.</summary>
-        public static void LoadScene(string sceneName) { LoadScene(sceneName, LoadSceneMode.Single); }
-
-        public static void LoadScene(string sceneName, LoadSceneMode mode) { Enqueue(sceneName, mode); }
-
         public static AsyncOperation LoadSceneAsync(string sceneName) { return Enqueue(sceneName, LoadSceneMode.Single); }
 
         public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode) { return Enqueue(sceneName, mode); }

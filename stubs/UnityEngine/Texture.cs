@@ -97,7 +97,6 @@ namespace UnityEngine
 
     public struct WebCamDevice
     {
-        public string name { get; internal set; }
     }
 
     public sealed class WebCamTexture : Texture

@@ -122,12 +122,6 @@ namespace UnityEngine
             set { localPos = value; }
         }
 
-        public Quaternion localRotation
-        {
-            get { return localRot; }
-            set { localRot = value; }
-        }
-
         public Vector3 localEulerAngles
         {
             get { return localRot.eulerAngles; }
@@ -184,19 +178,13 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Every GameObject's transform is a RectTransform. Anchors are centred, so anchoredPosition is the
-    /// local x/y position and rect comes from sizeDelta and pivot.</summary>
+    /// <summary>Every GameObject's transform is a RectTransform. Anchors are centred, so rect comes from sizeDelta
+    /// and pivot.</summary>
     public sealed class RectTransform : Transform
     {
         public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
 
         public Vector2 sizeDelta { get; set; } = new Vector2(100f, 100f);
-
-        public Vector2 anchoredPosition
-        {
-            get { return new Vector2(localPosition.x, localPosition.y); }
-            set { localPosition = new Vector3(value.x, value.y, localPosition.z); }
-        }
 
         public Rect rect => new Rect(-pivot.x * sizeDelta.x, -pivot.y * sizeDelta.y, sizeDelta.x, sizeDelta.y);
 

@@ -21,21 +21,6 @@ namespace UnityEngine
 
         public override bool keepWaiting => !request.isDone;
 
-        public bool isDone => request.isDone;
-
-        public float progress => request.downloadProgress;
-
-        public string error
-        {
-            get
-            {
-                if (!request.isDone) return null;
-                if (request.isNetworkError) return request.error;
-                if (request.responseCode >= 400) return request.responseCode + " " + request.StatusText;
-                return null;
-            }
-        }
-
         public byte[] bytes
         {
             get

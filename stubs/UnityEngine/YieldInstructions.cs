@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine: yield instructions for coroutines (simulated time) and AsyncOperation.
-using System;
 using System.Collections;
 
 namespace UnityEngine
@@ -29,24 +28,6 @@ namespace UnityEngine
         public bool MoveNext() { return keepWaiting; }
 
         public virtual void Reset() { }
-    }
-
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-
-        public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
-
-        public override bool keepWaiting => !predicate();
-    }
-
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-
-        public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
-
-        public override bool keepWaiting => predicate();
     }
 
     /// <summary>An asynchronous operation; scene loads set progress/done through the internal setters,

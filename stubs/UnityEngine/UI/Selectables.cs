@@ -188,7 +188,7 @@ namespace UnityEngine.UI
 
     public class Slider : Selectable
     {
-        public enum Direction { LeftToRight, RightToLeft, BottomToTop, TopToBottom }
+        public enum Direction { LeftToRight }
 
         [SerializeField] Direction m_Direction = Direction.LeftToRight;
         [SerializeField] float m_MinValue = 0f;
