@@ -278,6 +278,18 @@ namespace UnityEngine.Networking
                 if (pending.Length > 0)
                     Task.WaitAny(pending, Math.Max(1, (int)(EngineLoop.FrameStep * 1000f)));
             };
+            // A reset ends the player: requests of the old world finish before the next one starts, so none
+            // reaches a server after it.
+            EngineLoop.OnReset += () =>
+            {
+                Task[] pending;
+                lock (gate)
+                {
+                    pending = inFlight.ToArray();
+                    inFlight.Clear();
+                }
+                try { Task.WaitAll(pending, 10000); } catch (AggregateException) { }
+            };
         }
 
         internal static bool IsFileUrl(string url)
