@@ -24,29 +24,19 @@ namespace DG.Tweening
         }
 
         public static TweenerCore<Vector3, Vector3, VectorOptions> DOMoveX(this Transform target, float endValue, float duration, bool snapping = false)
-        {
-            float start = 0f;
-            return TweenManager.Add(new TweenerCore<Vector3, Vector3, VectorOptions>(target, duration,
-                () => start = target.position.x,
-                p =>
-                {
-                    Vector3 v = target.position;
-                    v.x = Snap(start + (endValue - start) * p, snapping);
-                    target.position = v;
-                }));
-        }
+            => DOMoveAxis(target, endValue, duration, snapping, v => v.x, (v, x) => new Vector3(x, v.y, v.z));
 
         public static TweenerCore<Vector3, Vector3, VectorOptions> DOMoveY(this Transform target, float endValue, float duration, bool snapping = false)
+            => DOMoveAxis(target, endValue, duration, snapping, v => v.y, (v, y) => new Vector3(v.x, y, v.z));
+
+        // Moves one axis of the position; the other two keep whatever they are on each step.
+        private static TweenerCore<Vector3, Vector3, VectorOptions> DOMoveAxis(Transform target, float endValue, float duration, bool snapping,
+            Func<Vector3, float> get, Func<Vector3, float, Vector3> with)
         {
             float start = 0f;
             return TweenManager.Add(new TweenerCore<Vector3, Vector3, VectorOptions>(target, duration,
-                () => start = target.position.y,
-                p =>
-                {
-                    Vector3 v = target.position;
-                    v.y = Snap(start + (endValue - start) * p, snapping);
-                    target.position = v;
-                }));
+                () => start = get(target.position),
+                p => target.position = with(target.position, Snap(start + (endValue - start) * p, snapping))));
         }
 
         public static TweenerCore<Vector3, Vector3, VectorOptions> DOScale(this Transform target, Vector3 endValue, float duration)
