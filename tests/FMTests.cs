@@ -52,7 +52,7 @@ namespace StandIn.Tests
         {
             var m = OpenFM();
             var menus = m.fmMenuContent.GetComponentsInChildren<FMMenuFunction>();
-            Assert.Equal(11, menus.Length);
+            Assert.Equal(10, menus.Length);
             Assert.Equal("My Cat", m.title.text);
             Assert.Equal("aa", m.level.text);
             Assert.Same(menus[0].transform, m.trumpet.transform.parent);

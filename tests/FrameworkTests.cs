@@ -119,6 +119,7 @@ namespace StandIn.Tests
             Go(() => GM.My.LoadNextScene("A"), "A");
             Assert.False(GM.My.IsHaveLast());
             Go(() => GM.My.LoadNextScene("B"), "B");
+            Assert.True(GM.My.IsHaveLast());
             Go(GM.My.LoadLastScene, "A");
             Assert.True(GM.My.IsHaveNext());
             Go(GM.My.LoadNextScene, "B");
@@ -129,7 +130,10 @@ namespace StandIn.Tests
             Go(() => GM.My.LoadNextScene("Main", "Common"), "Common");
             EngineLoop.Frame();
             Assert.Equal(new[] { "Common", "Main" }, GM.My.GetAllScene().Select(s => s.name));
+            Go(GM.My.LoadLastScene, "A");
+            Assert.Equal(("Common", null), (GM.My.GetNextCommonSceneName(), GM.My.GetNextLoadingSceneName()));
             Go(() => GM.My.LoadNextScene("Main", null, "Loading"), "Loading");
+            Assert.Equal("Loading", GM.My.GetCurrentLoadingSceneName());
             GM.My.LoadSceneAsync(GM.My.GetCurrentMainSceneName(), null, null);
             GM.My.SetAllowSceneActivation(false);
             EngineLoop.RunFrames(3);
@@ -179,6 +183,8 @@ namespace StandIn.Tests
             core.CompareSamples(a, b, out float count, out float value);
             Assert.True(count == 1f && value > 0.99f);
             Assert.Equal(saved.bytes, file.Skip(44));
+            core.Save("record/copy.wav", saved);
+            Assert.Equal(saved.bytes.Length, BitConverter.ToInt32(File.ReadAllBytes(GlobalFunctionStatic.GetReadAndWritePathInRunTime("record/copy.wav")), 40));
             var other = core.GetEffectiveSamples(Tone("hi", 0.25f, 1500f), 0.1f, 10).ToArray();
             core.CompareSamples(core.GetEffectiveSamples(clip, 0.1f, 10).ToArray(), other, out count, out value);
             Assert.True(count < 1f && value < 0.9f);
@@ -225,7 +231,6 @@ namespace StandIn.Tests
             string hosts = Environment.GetEnvironmentVariable("STANDIN_HOSTS");
             Environment.SetEnvironmentVariable("STANDIN_HOSTS", hosts + ",203.0.113.10=127.0.0.1");
             var logs = Logs();
-            Directory.CreateDirectory(GlobalFunctionStatic.GetReadAndWritePathInRunTime("Test"));
             var test = World.Make<IOPerformanceTest>("IOTest");
             EngineLoop.Frame();
             test.TestDataBase();

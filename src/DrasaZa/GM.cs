@@ -1015,7 +1015,7 @@ namespace DrasaZa
         /// <returns></returns>
         public bool IsHaveLast()
         {
-            return mLoadScene.IsHaveNext();
+            return mLoadScene.IsHaveLast();
         }
 
         /// <summary>
@@ -1069,7 +1069,7 @@ namespace DrasaZa
         /// <returns></returns>
         public string GetCurrentLoadingSceneName()
         {
-            return mLoadScene.GetCurrentCommonSceneName();
+            return mLoadScene.GetCurrentLoadingSceneName();
         }
 
         /// <summary>
@@ -1087,7 +1087,7 @@ namespace DrasaZa
         /// <returns></returns>
         public string GetNextCommonSceneName()
         {
-            return mLoadScene.GetNextMainSceneName();
+            return mLoadScene.GetNextCommonSceneName();
         }
 
         /// <summary>
@@ -1096,7 +1096,7 @@ namespace DrasaZa
         /// <returns></returns>
         public string GetNextLoadingSceneName()
         {
-            return mLoadScene.GetNextMainSceneName();
+            return mLoadScene.GetNextLoadingSceneName();
         }
 
         /// <summary>

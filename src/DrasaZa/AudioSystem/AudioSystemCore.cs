@@ -380,7 +380,7 @@ namespace DrasaZa.AudioSystem
             byte[] datastring = System.Text.Encoding.UTF8.GetBytes("data");
             fileStream.Write(datastring, 0, 4);
 
-            byte[] subChunk2 = BitConverter.GetBytes(samples * channels * two);
+            byte[] subChunk2 = BitConverter.GetBytes(fileStream.Length - 44);
             fileStream.Write(subChunk2, 0, 4);
         }
 

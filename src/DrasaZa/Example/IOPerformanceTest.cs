@@ -18,6 +18,7 @@ namespace DrasaZa.Example
         private DbAccess dbAccess;
         private void Start()
         {
+            GlobalFunctionStatic.CreateDirectory(GlobalFunctionStatic.GetReadAndWritePathInRunTime(), new string[] { "Test" });
             dbAccess = new DbAccess(GlobalFunctionStatic.GetReadAndWritePathInRunTime("/Test/testDB.db"));
             dbAccess.OpenDB();
             dbAccess.CloseDB();
