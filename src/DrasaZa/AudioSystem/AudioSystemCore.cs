@@ -336,7 +336,6 @@ namespace DrasaZa.AudioSystem
         {
             int hz = audioFrequency;
             int channels = audioChannels;
-            int samples = (audioSamples) * audioChannels;
 
             fileStream.Seek(0, SeekOrigin.Begin);
 
