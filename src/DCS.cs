@@ -51,7 +51,7 @@ public static class DCS
         {
             // Walks the array from its last element backwards, so the output lists frames in the
             // reverse of their stored order.
-            for (int i = stackTraceElement.Length - 1; i > 0; i--)
+            for (int i = stackTraceElement.Length - 1; i >= 0; i--)
             {
                 string stackTraceStr = null;
                 if (stackTraceElement[i] == null)

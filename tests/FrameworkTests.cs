@@ -10,6 +10,7 @@ using DrasaZa.GameObjectSystem;
 using DrasaZa.InputSystem;
 using DrasaZa.IO;
 using DrasaZa.LoadingSystem;
+using DrasaZa.Networking;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -56,6 +57,16 @@ namespace StandIn.Tests
             Assert.Equal((button, closes), (pressed.Single(), pop == null));
         }
         [Fact]
+        public void PopupWithoutFirstButtonCallbackStillClosesOnIt()
+        {
+            World.Fresh();
+            World.Make<PopCanvesType>("PopCanvas");
+            var pop = GM.My.popUICore.InstantiatePopUI(EPopUI.SmallPopUI, EDestoryType.First, 0f, "T", "Body");
+            EngineLoop.Click(Child(pop, "Btn0"));
+            EngineLoop.RunFrames(2);
+            Assert.True(pop == null);
+        }
+        [Fact]
         public void ToastAndTimedPopupCloseAfterTheirTimeAndSpecShowsTheUserIcon()
         {
             World.Fresh();
@@ -77,6 +88,8 @@ namespace StandIn.Tests
             var trees = Enumerable.Range(0, 3).Select(_ => World.Make<Transform>("Tree").GetComponent<GameObjectSign>()).ToArray();
             Assert.Equal(new[] { "Tree", "Tree 1", "Tree 2" }, trees.Select(t => t.signName));
             Assert.Same(trees[2].gameObject, GM.My.GetGameObject("Tree 2"));
+            var data = World.Make<Transform>("Leaf", trees[0].transform).GetComponent<GameObjectSign>().gameObjectBasicsData;
+            Assert.Equal(("Leaf", "GameObjectSign", "Tree", SceneManager.GetActiveScene().name), (data.myName, data.groupNumber, data.parentName, data.currentScaneName));
             trees[1].ReName("Oak");
             Assert.True(!GM.My.IsContainSign("Tree 1") && GM.My.GetGameObject("Oak") == trees[1].gameObject);
             UnityEngine.Object.Destroy(trees[2].gameObject);
@@ -188,6 +201,15 @@ namespace StandIn.Tests
             var other = core.GetEffectiveSamples(Tone("hi", 0.25f, 1500f), 0.1f, 10).ToArray();
             core.CompareSamples(core.GetEffectiveSamples(clip, 0.1f, 10).ToArray(), other, out count, out value);
             Assert.True(count < 1f && value < 0.9f);
+
+            // Stereo, quiet for its first 100 frames and sounding to its very end.
+            var stereo = AudioClip.Create("st", 1000, 2, 8000, false);
+            stereo.SetData(Enumerable.Range(0, 2000).Select(i => i < 200 ? 0f : (i % 2 == 0 ? 0.5f : -0.5f)).ToArray(), 0);
+            Assert.Equal(1800, core.GetEffectiveSamples(stereo, 0.1f, 10).Count);
+            var trimmed = core.TrimSilence(stereo, 0.1f);
+            float[] kept = new float[trimmed.samples * 2];
+            trimmed.GetData(kept, 0);
+            Assert.Equal((900, 2, -0.5f), (trimmed.samples, trimmed.channels, kept.Last()));
         }
         [Fact]
         public void JsonIsCreatedCopiedAndReadBackAndTxtReadsSectionsAndComments()
@@ -204,6 +226,28 @@ namespace StandIn.Tests
             GM.My.mTXT.ReadTXT("conf", System.Text.Encoding.UTF8.GetBytes("top=1\r\n*note=x\n[Net]\nurl = a=b\n\n[Net]\nport=80"));
             Assert.Equal(("1", "a=b", "80"), (GM.My.ReadStringInTXT("conf", "Config", "top"), GM.My.ReadStringInTXT("conf", "Net", "url"), GM.My.ReadStringInTXT("conf", "Net", "port")));
             Assert.Null(GM.My.ReadStringInTXT("conf", "Config", "*note"));
+            foreach (var n in new[] { "a", "b" }) // two loads under way at once keep their own names
+            {
+                GlobalFunctionStatic.CreateFile("txt/" + n + ".txt", System.Text.Encoding.UTF8.GetBytes("x=" + n));
+                GM.My.StartCoroutine(GM.My.InitializeTXTFromStreamingAssetsTXT(n, false));
+            }
+            EngineLoop.RunFrames(10);
+            Assert.Equal(("a", "b"), (GM.My.ReadStringInTXT("a", "Config", "x"), GM.My.ReadStringInTXT("b", "Config", "x")));
+        }
+        [Fact]
+        public void SignedRequestWithoutFieldsFillsItsTextAndSaveJsonKeepsItsEscapes()
+        {
+            World.BootToLibrary();
+            var net = new NetworkingSend(null, ABCGDM.My.confDataPath, null, null);
+            bool done = false;
+            GM.My.StartCoroutine(net.Send<UnityEngine.Object, Get, AlteFenEncryptionSHA256>(n => done = true));
+            Assert.True(EngineLoop.RunUntil(() => done, 300));
+            Assert.EndsWith("?sign=" + GlobalFunctionStatic.SHA256Encrypt(ABCGDM.My.AlteFenKey), net.url);
+            Assert.Equal(200, JsonUtility.FromJson<ConfData>(net.context).code);
+            Assert.Equal(net.context, System.Text.Encoding.UTF8.GetString(net.bytes));
+            net.context = "{\"say\":\"a \\\"b\\\"\\n\\u00e9\"}";
+            net.Save<SaveJson>("cfg/say");
+            Assert.Equal(net.context, File.ReadAllText(GlobalFunctionStatic.GetReadAndWritePathInRunTime("cfg/say.json")));
         }
         [Fact]
         public void DatabaseRoundTripThroughConnectDBLeavesATrailInTheLog()
@@ -220,6 +264,10 @@ namespace StandIn.Tests
             Assert.Equal("O'Neil", db.Read("kid", new SelectWhere("age", "<", "6"))[0]["name"]);
             db.Delete("kid", new SelectWhere("name", "=", "O'Neil"), null);
             Assert.Equal(new[] { "Amy" }, db.Read("kid").Select(r => r["name"]));
+            db.Insert("kid", new[] { "Bo", "" }, null);
+            db.Delete("kid", new SelectWhere("name", "=", ""), null);   // matches no row
+            Assert.Equal(("", 2), (db.Read("kid", new KeyAndValue("name", "Bo"), "age"), db.Read("kid").Count));
+            Assert.Equal((0, null), (db.Read("kid", new KeyAndValue("name", "Zed")).Count, db.Read("kid", new KeyAndValue("name", "Zed"), "age")));
             Assert.Contains("Debug:{Disconnected from db.关闭数据库！}", Log.My.logs[Log.DebugLevel.Info].logs);
             Log.My.PostDebug(Log.ELo.MH_NThrowHttp, "a", null);
             Assert.Equal("Debug:{a*Null}", Log.My.logs[Log.ELo.MH_NThrowHttp].logs.Single());
@@ -239,6 +287,15 @@ namespace StandIn.Tests
             Environment.SetEnvironmentVariable("STANDIN_HOSTS", hosts);
             Assert.DoesNotContain(logs, l => l.StartsWith("Error") || l.StartsWith("Exception"));
             Assert.True(float.Parse(logs.Single(IsPingLog).Substring(4)) >= 0);
+        }
+        [Fact]
+        public void ProcessIsWaitedForTheGivenSeconds()
+        {
+            World.Fresh();
+            var clock = System.Diagnostics.Stopwatch.StartNew();
+            var wait = GM.My.StartProcessIEnumerator("sleep", 1, "5");
+            while (wait.MoveNext()) { }
+            Assert.InRange(clock.ElapsedMilliseconds, 900, 4000);
         }
         [Fact]
         public void PooledInstancesAreReusedAndPlainOnesAreNew()

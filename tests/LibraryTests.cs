@@ -340,7 +340,7 @@ namespace StandIn.Tests
             update.RemoteApiVersion = "4";
             try
             {
-                EnterLibrary();
+                EnterLibrary(() => ABCGDM.My.lastPoPUpdateUITime = 366); // last shown late in a past year
                 Assert.Equal(update.UpdateTitle, Pop().Title.text);
                 EngineLoop.Click(Pop().Btn0.gameObject);
                 EngineLoop.RunFrames(2);

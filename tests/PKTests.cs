@@ -1,6 +1,7 @@
 using System.Collections;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using AndroidStandIns;
 using DrasaZa;
 using DrasaZa.AudioSystem;
@@ -205,6 +206,37 @@ namespace StandIn.Tests
             Assert.True(Active("WordDoubleEmpty"));
             Assert.Equal("2", Text("Score"));
             Assert.Equal("red@2x", GM.My.GetOrAddComponent<Image>("Leaf").sprite.name);
+        }
+
+        [Fact]
+        public void W1_FirstLevelWaitsForItsCardsAndAudioOnASlowNetwork()
+        {
+            // Holding the server's lock holds back every reply: the topic is let through alone, then the
+            // cards and the word audio stay under way past the countdown.
+            object sync = World.Server.State.Sync;
+            int Topics() { lock (sync) return World.Server.State.Requests.Count(r => r.Contains("book-topic")); }
+            bool held = false;
+            try
+            {
+                OpenFromPanel("Botton_Word", "Words", () => { BuildWords(); Monitor.Enter(sync); held = true; });
+                int topics = Topics();
+                Monitor.Exit(sync);
+                held = false;
+                Assert.True(SpinWait.SpinUntil(() => Topics() > topics, 5000));
+                Monitor.Enter(sync);
+                held = true;
+                EngineLoop.RunFrames(200);
+                Monitor.Exit(sync);
+                held = false;
+                Assert.True(EngineLoop.RunUntil(() => Text("Text_CurrentWord") != "", 300));
+            }
+            finally
+            {
+                if (held) Monitor.Exit(sync);
+            }
+            Assert.Equal("cat", Text("Text_CurrentWord"));
+            Assert.NotNull(GM.My.GetOrAddComponent<Image>("Word_0_2").sprite);
+            Assert.NotNull(Object.FindObjectOfType<WordManager>().audioPlayerSign.audioSource.clip);
         }
 
         [Theory]

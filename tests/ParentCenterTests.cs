@@ -163,7 +163,9 @@ namespace StandIn.Tests
         public void C3_ChildInfoSavesBirthdayNameSexAndGrade()
         {
             Open();
-            Get<Dropdown>("Dropdown_year").value = 2;
+            var year = Get<Dropdown>("Dropdown_year");
+            Assert.Equal(System.DateTime.Now.Year.ToString(), year.options[0].text); // a child born this year
+            year.value = System.DateTime.Now.Year - 2016;
             Get<Dropdown>("Dropdown_month").value = 1;
             var day = Get<Dropdown>("Dropdown_day");
             Assert.Equal(29, day.options.Count);
@@ -205,6 +207,7 @@ namespace StandIn.Tests
         public void C4_ReportTimelinesListsAndRecordDetails()
         {
             Open(() => ReadAndPk(1800, 600));
+            Obj("ButtonMove").transform.position = new Vector3(-300, 0, 0);
             Assert.True(EngineLoop.RunUntil(() => Rows.childCount == 2, 100));
             Assert.Equal(("今天", 2400f / 3600), (Label(Line, 0).text, Fill(0)));
             Assert.Equal(("40", "1", "85", "70"), (Txt("TextStudyReportMini"), Txt("TextStudyBen"), Txt("TextFollow"), Txt("TextPK")));
@@ -222,7 +225,8 @@ namespace StandIn.Tests
             Assert.Contains(string.Join("，", Book.StoryWords()), Txt("Text_wordDatel"));
             Assert.StartsWith(System.DateTime.Now.Month + "月", Txt("Text_time"));
             Click("ButtonBack");
-            Assert.Equal("学习报告", Txt("Text_tital"));
+            EngineLoop.RunFrames(20);
+            Assert.Equal(("学习报告", Obj("ButtonMove").transform.position), (Txt("Text_tital"), Obj("Buttons").transform.position));
 
             EngineLoop.Click(Rows.GetChild(0).GetChild(8).gameObject);
             Assert.True(EngineLoop.RunUntil(() => On("Down_PK") && Obj("Content_pkshow").transform.childCount == Book.Pages.Count, 100));
@@ -325,6 +329,19 @@ namespace StandIn.Tests
             Click("ButtonBack");
             Assert.True(World.RunToScene("LibraryScene"));
             Assert.Equal((seconds, on), (RestMonitoring.My.intervalTime, RestMonitoring.My.IfOpenSwitch));
+        }
+
+        [Fact]
+        public void RestBegunOnThisDayOfAnEarlierMonthIsNotResumed()
+        {
+            World.Fresh();
+            World.Make<Text>("TextSecond", World.Make<Transform>("RestMask"));
+            PlayerPrefs.SetInt("intervalTime", 15);
+            // The rest began at 23:59:59 on this day of the month, recorded as an earlier month's start did.
+            foreach (var (key, value) in new[] { ("TimeOfRestDay", System.DateTime.Now.Day), ("TimeOfRestHour", 23), ("TimeOfRestMinute", 59), ("TimeOfRestSecond", 59) })
+                PlayerPrefs.SetInt(key, value);
+            RestMonitoring.My.InitRestFunc();
+            Assert.False(On("RestMask"));
         }
 
         [Fact]

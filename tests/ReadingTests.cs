@@ -53,8 +53,9 @@ namespace StandIn.Tests
             return manager;
         }
 
-        // Fetches the book's info, downloads and unzips its zip as the library does, opens ReadWords, runs to narration.
-        static PictureBookManager OpenBook(bool boot = true)
+        // Fetches the book's info, downloads and unzips its zip as the library does (its lyrics file replaced
+        // when lyrics are given), opens ReadWords, runs to narration.
+        static PictureBookManager OpenBook(bool boot = true, string lyrics = null)
         {
             if (boot)
                 World.BootToLibrary();
@@ -66,6 +67,8 @@ namespace StandIn.Tests
             GM.My.StartCoroutine(GM.My.DownLoad<UnityEngine.Object>(BookId + "zip", ABCGDM.My.currentBookInfo.data.zipfile, n => zip = n));
             Assert.True(EngineLoop.RunUntil(() => zip != null));
             zip.Save<SaveUnZip>(BookId, new[] { "<zip-password>" });
+            if (lyrics != null)
+                System.IO.File.WriteAllText(GlobalFunctionStatic.GetReadAndWritePathInRunTime(GARTARIX.My.GetJsonPathInPersistentPath(101)), lyrics);
             SceneManager.sceneLoaded += (s, m) => { if (s.name == "ReadWords") BuildScene<PictureBookManager>(typeof(UIFunctionLyrics)); };
             GM.My.LoadNextScene("ReadWords");
             Assert.True(World.RunToScene("ReadWords"));
@@ -115,6 +118,21 @@ namespace StandIn.Tests
             Assert.Same(book.audioDic[1], book.audioPlayerSign.audioSource.clip);
             Assert.Equal(("1", "2"), (book.currentNumber.text, book.maxNumber.text));
             Assert.Equal(2, book.stars.Count);
+        }
+
+        [Fact]
+        public void ReadWordScoreKeepsTheBookAndPageItIsMadeWith()
+        {
+            var record = new GetReadWordScore(101, "This is my cat", 90, 1);
+            Assert.Equal((101, 1, 90, 90), (record.bookScore.Single().bookid, record.bookScore[0].pages.Single().assetnum,
+                record.bookScore[0].pages[0].score, record.bookScore[0].pages[0].topScore));
+        }
+
+        [Fact]
+        public void R1_NarrationStartsWhenTheLyricsLackThePage()
+        {
+            var book = OpenBook(lyrics: "{\"book_id\":\"101\",\"pages\":[{\"page_number\":\"0\"}]}");
+            Assert.Equal("This is my cat", book.bookDetal.text);
         }
 
         [Theory]
@@ -208,6 +226,11 @@ namespace StandIn.Tests
             Assert.Equal("75", book.starScores[0].text);
             Assert.Equal("75", PlayerPrefs.GetString(BookId + "_1"));
             Assert.True(System.IO.File.Exists(System.IO.Path.Combine(Application.persistentDataPath, BookId, "record", "r1.wav")));
+
+            EngineLoop.Click(book.stars[1]);
+            Assert.True(EngineLoop.RunUntil(() => !AutoFlip.isFlipping && ABCGDM.My.CurrentChooseNumber == 2, 200));
+            Record("My cat can", 1f);
+            Assert.Equal(("r1.wav", "r2.wav"), (System.IO.Path.GetFileName(ABCGDM.My.GetRecordPath("1")), System.IO.Path.GetFileName(ABCGDM.My.GetRecordPath("2"))));
         }
 
         [Theory]

@@ -134,7 +134,16 @@ namespace StandIn.Tests
         {
             Open("Register");
             string guest = ABCGDM.My.MemberID;
-            TypePhoneAndCode(rightCode: false);
+            string phone = TypePhoneAndCode(rightCode: false);
+            bool ended = false;
+            System.Collections.IEnumerator Login()
+            {
+                yield return GARTARIX.My.PhoneLogin(phone, Find("InputFieldCode").GetComponent<InputField>().text, null, null);
+                ended = true;
+            }
+            GARTARIX.My.StartCoroutine(Login());                 // what ButtonRegister waits on
+            Assert.True(EngineLoop.RunUntil(() => ended, 300));
+            EngineLoop.RunFrames(31);
             EngineLoop.Click(Find("ButtonRegister"));
             Assert.True(EngineLoop.RunUntil(() => Popup("验证码输入有误") != null, 300));
             EngineLoop.RunFrames(31);

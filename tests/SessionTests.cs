@@ -121,6 +121,27 @@ namespace StandIn.Tests
         }
 
         [Fact]
+        public void RefusedGuestLoginEndsWithoutHandingOn()
+        {
+            World.BootToLibrary(Canvas);
+            bool ended = false, handedOn = false;
+            System.Collections.IEnumerator Login()
+            {
+                yield return GARTARIX.My.InitGuestLogin(null, l => handedOn = true);
+                ended = true;
+            }
+            World.Server.State.Maintenance = true;
+            try
+            {
+                GARTARIX.My.StartCoroutine(Login());
+                Assert.True(EngineLoop.RunUntil(() => ended, 300));
+            }
+            finally { World.Server.State.Maintenance = false; }
+            Assert.False(handedOn);
+            Assert.NotNull(Popup("系统维护"));
+        }
+
+        [Fact]
         public void ErrorReplyParsesIntoModelWithItsDataInstantiated()
         {
             var info = JsonUtility.FromJson<Info>("{\"code\":900,\"msg\":\"x\",\"extra\":[1]}");

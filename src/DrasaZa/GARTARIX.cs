@@ -244,7 +244,7 @@ namespace DrasaZa
         public IEnumerator PhoneLogin(string phoneNumber, string code, System.Action<bool> waitWhile, System.Action loginRightEnd)
         {
             bool isDone = false;
-            StartCoroutine(PostPhoneVerification(phoneNumber, code, (n) =>
+            yield return PostPhoneVerification(phoneNumber, code, (n) =>
             {
                 StartCoroutine(InitAlteFen(waitWhile, (l) =>
                 {
@@ -255,9 +255,10 @@ namespace DrasaZa
 
                     isDone = true;
                 }));
-            }));
+            });
 
-            while (!isDone)
+            // A wrong code or a failed request gives no token, so no InitAlteFen is waited for.
+            while (!isDone && !string.IsNullOrEmpty(ABCGDM.My.login.data.token))
             {
                 yield return null;
             }
@@ -340,7 +341,8 @@ namespace DrasaZa
                 }));
             });
 
-            while (!isEnd)
+            // An empty token or a failed request hands on nothing, so there is no InitAlteFen to wait for.
+            while (!isEnd && !string.IsNullOrEmpty(ABCGDM.My.guestLogin.data.token))
             {
                 yield return null;
                 if (waitWhile != null)
@@ -349,7 +351,8 @@ namespace DrasaZa
                 }
             }
 
-            if (loginEnd != null)
+            // Only a guest login that went through is handed on; a failed one keeps the popup its request raised.
+            if (isEnd && loginEnd != null)
             {
                 loginEnd(loginError);
             }
@@ -577,7 +580,7 @@ namespace DrasaZa
 
             if (isAdd)
             {
-                yield return Send<UnityEngine.Object, WebRequest, AlteFenEncryptionSHA256>(name, url, dictionary, sendBytes, (n) =>
+                yield return Send<UnityEngine.Object, WebRequest, AlteFenEncryptionSHA256>(netName, url, dictionary, sendBytes, (n) =>
                 {
                     if (network != null)
                     {
@@ -1590,6 +1593,7 @@ namespace DrasaZa
                 GameObject popObj = GM.My.popUICore.InstantiatePopUI(EPopUI.SmallPopUI, EDestoryType.First, default(float), null, "录音权限未开启，找爸爸妈妈快开启录音权限吧", () =>
                 {
                 }, "确定");
+                return;
             }
 
             ABCGDM.My.PlayAudio("recorder");

@@ -900,10 +900,9 @@ namespace DrasaZa
         public IEnumerator InitializeTXTFromStreamingAssetsTXT(string TXTName, bool isCover, Action<WWW> otherFunction = null)
         {
             CurrentTXTName = TXTName;
-            // Combines delegates so the caller's handler runs first, then the TXT parse.
-            // CurrentTXTName is read when the callback fires, so a second call started before the
-            // first completes changes which name is parsed.
-            otherFunction += TXTOtherFunciton;
+            // Combines delegates so the caller's handler runs first, then the TXT parse under this
+            // call's own name, even when another load was started before this one completes.
+            otherFunction += (w) => { CurrentTXTName = TXTName; TXTOtherFunciton(w); };
             // The same relative path "txt/<name>.txt" is used as source and target.
             yield return StartCoroutine(GlobalFunctionStatic.CopyFileToTarget("txt/" + TXTName + ".txt", "txt/" + TXTName + ".txt", isCover, otherFunction));
         }
@@ -1617,6 +1616,7 @@ namespace DrasaZa
             p.StartInfo.Arguments = arguments;
             p.Start();
             p.WaitForExit();
+            p.Dispose();
             yield break;
         }
 
@@ -1633,9 +1633,10 @@ namespace DrasaZa
             p.StartInfo.Arguments = arguments;
             p.Start();
 
-            // Process.WaitForExit(int) takes milliseconds, so waitSecond is a millisecond count
-            // here. The call returns after that time even if the process is still running.
-            p.WaitForExit(waitSecond);
+            // Process.WaitForExit(int) takes milliseconds. The call returns after that time even if
+            // the process is still running.
+            p.WaitForExit(waitSecond * 1000);
+            p.Dispose();
             yield break;
         }
     }

@@ -5,10 +5,6 @@ using DrasaZa;
 
 namespace DrasaZa
 {
-	/// <summary>
-	/// The loop runs over bookScore, which is always empty when the constructor starts, so nothing
-	/// is ever added.
-	/// </summary>
 	[Serializable]
 	public class GetReadWordScore
 	{
@@ -19,15 +15,11 @@ namespace DrasaZa
 		/// </summary>
 		public GetReadWordScore(int bookid,string detal,int score, int assetnum)
 		{
-			// Even when entries exist, one new score would be added for every entry whose bookid
-			// differs.
-			for (int i = 0; i < bookScore.Count; i++)
+			// A book gets one score entry; the list is empty here, so the first score is always added.
+			if(!bookScore.Exists(b => b.bookid == bookid))
 			{
-				if(bookScore[i].bookid != bookid)
-				{
-					BookScore mybookscore = new BookScore(bookid,detal,score,assetnum);
-					bookScore.Add(mybookscore);
-				}
+				BookScore mybookscore = new BookScore(bookid,detal,score,assetnum);
+				bookScore.Add(mybookscore);
 			}
 		}
 	}
@@ -37,19 +29,13 @@ namespace DrasaZa
 	{
 		public int bookid;
 		public List<BookPage> pages = new List<BookPage>();
-		/// <summary>
-		/// pages is empty here as well, so the loop body never runs and only bookid is set.
-		/// </summary>
 		public BookScore(int bookid,string detal,int score, int assetnum)
 		{
 			this.bookid = bookid;
-			for (int i = 0; i < pages.Count; i++)
+			if(!pages.Exists(p => p.assetnum == assetnum))
 			{
-				if(pages[i].assetnum != assetnum)
-				{
-					BookPage bookpage = new BookPage (detal, score, assetnum);
-					pages.Add (bookpage);
-				}
+				BookPage bookpage = new BookPage (detal, score, assetnum);
+				pages.Add (bookpage);
 			}
 		}
 	}

@@ -387,8 +387,8 @@ namespace DrasaZa
                 Dropdown_year.ClearOptions();
                 List<string> yearList = new List<string>();
 
-                // The year list runs from 2018 down to 1981. 1980 is excluded.
-                for (int i = 2018; i > 1980; i--)
+                // The year list runs from this year down to 1981. 1980 is excluded.
+                for (int i = DateTime.Now.Year; i > 1980; i--)
                 {
                     yearList.Add(i.ToString());
                 }
@@ -1380,9 +1380,8 @@ null, null);
                 {
                     TalkingDataPlugin.TrackPageEnd("ParentCenterPanel" + currentPanelName);
                     SetPanelMoveOut(currentPanelName);
-                    SetOBJMove(MonoSingletonDontDestroy<GM>.My.GetGameObject("Buttons"), MonoSingletonDontDestroy<GM>.My.GetOrAddComponent<Transform>("Position"), 0.3f);
-                    // The title is set only after the current panel slides out, so returning from
-                    // detail leaves the report panel in place.
+                    // Returning from detail leaves the report panel in place, and the main buttons
+                    // stay aside until the report panel itself is left.
                     if (currentPanelName == "Panel_ReadDetal")
                     {
                         MonoSingletonDontDestroy<GM>.My.GetOrAddComponent<Text>("Text_tital").text = "学习报告";
@@ -1390,6 +1389,7 @@ null, null);
                     }
                     else
                     {
+                        SetOBJMove(MonoSingletonDontDestroy<GM>.My.GetGameObject("Buttons"), MonoSingletonDontDestroy<GM>.My.GetOrAddComponent<Transform>("Position"), 0.3f);
                         MonoSingletonDontDestroy<GM>.My.GetOrAddComponent<Text>("Text_tital").text = "家长中心";
                         currentPanelName = null;
                     }

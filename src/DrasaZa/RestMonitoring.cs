@@ -78,7 +78,7 @@ namespace DrasaZa
         /// </summary>
         public void RecordNowTime()
         {
-            PlayerPrefs.SetInt("TimeOfDay", System.DateTime.Now.Day);
+            PlayerPrefs.SetInt("TimeOfDay", int.Parse(System.DateTime.Now.ToString("yyyyMMdd")));
             PlayerPrefs.SetInt("TimeOfHour", DateTime.Now.Hour);
             PlayerPrefs.SetInt("TimeOfMinute", DateTime.Now.Minute);
             PlayerPrefs.SetInt("TimeOfSecond", DateTime.Now.Second);
@@ -144,7 +144,7 @@ namespace DrasaZa
             {
                 if (SceneManager.GetActiveScene().name == "LibraryScene")
                 {
-                    PlayerPrefs.SetInt("TimeOfRestDay", System.DateTime.Now.Day);
+                    PlayerPrefs.SetInt("TimeOfRestDay", int.Parse(System.DateTime.Now.ToString("yyyyMMdd")));
                     PlayerPrefs.SetInt("TimeOfRestHour", DateTime.Now.Hour);
                     PlayerPrefs.SetInt("TimeOfRestMinute", DateTime.Now.Minute);
                     PlayerPrefs.SetInt("TimeOfRestSecond", DateTime.Now.Second);
@@ -199,7 +199,7 @@ namespace DrasaZa
         void TimeDifference()
         {
             RecordNowTime();
-            // Only a rest started on the same day of month can resume; any other day ends it.
+            // Only a rest started on the same date can resume; any other day ends it.
             if (PlayerPrefs.GetInt("TimeOfDay") == PlayerPrefs.GetInt("TimeOfRestDay"))
             {
                 // Seconds since the rest began, e.g. now 10:03:00 and rest 10:00:00 give 180.

@@ -34,13 +34,13 @@ namespace DrasaZa.AudioSystem
             // Block length: e.g. 1000 samples with horizontaPrecision 10 gives blocks of 100.
             // horizontaPrecision must be between 1 and the sample count.
             int size = samples.Length / horizontaPrecision;
-            // The bound stops one block short. With 1000 samples and size 100, blocks start at 0
-            // through 800, so samples 900-999 and any remainder are not examined.
-            for (int i = 0; i < samples.Length - size; i = i + size)
+            // With 1000 samples and size 100, blocks start at 0 through 900; a remainder forms a
+            // shorter last block.
+            for (int i = 0; i < samples.Length; i = i + size)
             {
 
                 bool isValid = false;
-                for (int j = i; j < size + i; j++)
+                for (int j = i; j < size + i && j < samples.Length; j++)
                 {
                     // A block is kept whole if any sample's magnitude exceeds
                     // clearVerticalPrecision. Quiet blocks are dropped entirely, and kept blocks
@@ -54,7 +54,7 @@ namespace DrasaZa.AudioSystem
 
                 if (isValid)
                 {
-                    for (int j = i; j < size + i; j++)
+                    for (int j = i; j < size + i && j < samples.Length; j++)
                     {
                         effectiveSamples.Add(samples[j]);
                     }
@@ -435,7 +435,7 @@ namespace DrasaZa.AudioSystem
         #region 去除静音
         public AudioClip TrimSilence(AudioClip clip, float min)
         {
-            float[] samples = new float[clip.samples];
+            float[] samples = new float[clip.samples * clip.channels];
             clip.GetData(samples, 0);
             return TrimSilence(new List<float>(samples), min, clip.channels, clip.frequency);
         }
@@ -467,7 +467,7 @@ namespace DrasaZa.AudioSystem
                 }
             }
             samples.RemoveRange(i + 1, samples.Count - i - 1);
-            AudioClip clip = AudioClip.Create("TempClip", samples.Count, channels, hz, stream, null);
+            AudioClip clip = AudioClip.Create("TempClip", samples.Count / channels, channels, hz, stream, null);
             clip.SetData(samples.ToArray(), 0);
             return clip;
         }

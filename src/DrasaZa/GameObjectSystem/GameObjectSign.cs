@@ -11,8 +11,8 @@ namespace DrasaZa.GameObjectSystem
 
         public override void Awake()
         {
-            CreateBasicsData();
             base.Awake();
+            AwakeInitGameObjectBasicsData();
         }
         public virtual void AwakeInitGameObjectBasicsData()
         {

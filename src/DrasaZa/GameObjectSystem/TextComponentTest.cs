@@ -36,7 +36,8 @@ namespace DrasaZa.GameObjectSystem
             {
                 poistions.Add(textComponentManager.GetCharacterLocalPosition(i, horizontalRatio, verticalRatio, horizontalInterpolation, verticalInterpolation));
             }
-            for (int i = 0; i < gameObjectNumber; i++)
+            // Only the rects made at Start are placed, even if gameObjectNumber is raised later.
+            for (int i = 0; i < gameObjectNumber && i < gameObjectList.Count; i++)
             {
                 gameObjectList[i].sizeDelta = new Vector2(text.fontSize * horizontalRatio, text.fontSize * verticalRatio);
                 gameObjectList[i].localPosition = poistions[i];
@@ -48,9 +49,8 @@ namespace DrasaZa.GameObjectSystem
             TextComponentManager textComponentManager = GM.My.GetOrAddComponent<TextComponentManager>("Text");
             Text text = GM.My.GetOrAddComponent<Text>("Text", false);
             List<Vector3> poistions = textComponentManager.GetLinesPosition(verticalRatio, width);
-            // lineList is sized from the line count at Start; if the rect later grows, poistions
-            // gets longer than lineList and the indexer throws.
-            for (int i = 0; i < poistions.Count; i++)
+            // lineList is sized from the line count at Start; lines beyond it are not drawn.
+            for (int i = 0; i < poistions.Count && i < lineList.Count; i++)
             {
                 lineList[i].sizeDelta = new Vector2(text.rectTransform.sizeDelta.x, width);
                 lineList[i].localPosition = poistions[i];

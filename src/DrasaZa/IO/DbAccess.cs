@@ -120,8 +120,8 @@ namespace DrasaZa.IO
                     //获取列名
                     string columnName = sqReader.GetName(i);
                     //获取每一列的值
-                    string columnValue = sqReader.GetString(i);
-                    if (string.IsNullOrEmpty(columnValue) || string.IsNullOrEmpty(columnName))
+                    string columnValue = System.Convert.ToString(sqReader.GetValue(i));
+                    if (string.IsNullOrEmpty(columnName))
                     {
                         continue;
                     }
@@ -196,7 +196,7 @@ namespace DrasaZa.IO
         public string CreateWhere(SelectWhere selectWhere)
         {
             if (selectWhere == null || string.IsNullOrEmpty(selectWhere.columnName) ||
-                string.IsNullOrEmpty(selectWhere.columnValue) || string.IsNullOrEmpty(selectWhere.operation))
+                selectWhere.columnValue == null || string.IsNullOrEmpty(selectWhere.operation))
             {
                 return null;
             }
@@ -505,7 +505,7 @@ namespace DrasaZa.IO
             SqliteDataReader sdr = Select(tableName, whereLine.columnName, whereLine.columnValue);
             List<Dictionary < string, string >> oneLine = GetDic(sdr);
             CloseDB();
-            return oneLine[0];
+            return oneLine.Count > 0 ? oneLine[0] : new Dictionary<string, string>();
         }
 
         /// <summary>
@@ -551,7 +551,7 @@ namespace DrasaZa.IO
             SqliteDataReader sdr = ExecuteQuery(sqlQuery);
             List<Dictionary<string, string>> oneLine = GetDic(sdr);
             CloseDB();
-            return oneLine[0][whereColumn];
+            return oneLine.Count > 0 ? oneLine[0][whereColumn] : null;
         }
 
         /// <summary>

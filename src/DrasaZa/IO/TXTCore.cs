@@ -105,6 +105,8 @@ namespace DrasaZa.IO
             // Pairs that appear before any "[section]" line go into the "Config" section.
             string currentMainKey = "Config";
             mBuffer = bytes;
+            // A parse that threw before the reset in ReadTXT must not make this file start midway.
+            mOffset = 0;
 
             while (bytes.Length > 0)
             {
@@ -115,7 +117,7 @@ namespace DrasaZa.IO
                 if (line.StartsWith("["))
                 {
                     int endPos = line.IndexOf("]");
-                    currentMainKey = line.Substring(1, endPos - 1);
+                    currentMainKey = line.Substring(1, (endPos < 0 ? line.Length : endPos) - 1);
                     if (!temp.ContainsKey(currentMainKey))
                     {
                         temp.Add(currentMainKey, new Dictionary<string, string>());

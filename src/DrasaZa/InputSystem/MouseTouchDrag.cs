@@ -3,7 +3,7 @@ using UnityEngine;
 
 namespace DrasaZa.InputSystem
 {
-    public abstract class MouseTouchDrag : MouseTouch, IEndDragHandler
+    public abstract class MouseTouchDrag : MouseTouch, IDragHandler, IEndDragHandler
     {
         /// <summary>
         /// 是否正在拖拽
@@ -44,6 +44,14 @@ namespace DrasaZa.InputSystem
                     InputFunction();
                 }
             }
+        }
+
+        /// <summary>
+        /// The event system starts a drag, and so sends OnEndDrag, only to a drag handler; each
+        /// drag step itself comes through OnMouseDrag.
+        /// </summary>
+        public void OnDrag(PointerEventData eventData)
+        {
         }
 
         public void OnEndDrag(PointerEventData eventData)

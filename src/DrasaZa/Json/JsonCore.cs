@@ -143,7 +143,12 @@ namespace DrasaZa.Json
                 // the text loaded.
                 Add( jsonName , www.text );
                 // 保存到本地 , 保险起见用二进制形式而不是用文本形式
-                File.WriteAllBytes( currentPath + "/" + jsonName + ".json" , www.bytes );
+                // A failed read has no bytes and writes nothing, so a later call fetches the bundled
+                // file again.
+                if ( www.bytes != null && www.bytes.Length > 0 )
+                {
+                    File.WriteAllBytes( currentPath + "/" + jsonName + ".json" , www.bytes );
+                }
             }
             else
             {

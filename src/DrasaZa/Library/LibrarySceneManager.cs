@@ -177,7 +177,7 @@ namespace DrasaZa.Library
       Sprite nomalBg = Resources.Load<Sprite>("Line_level-kuang@2x");
       // The option lists are built only once and reused on later scene switches, so they must not
       // be cleared in between.
-      if (nomalLevel.Count == 0 || hightLevel.Count == 0)
+      if (nomalLevel.Count == 0 && hightLevel.Count == 0)
       {
         Dropdown.OptionData pData;
         for (int i = 0; i < currentLevelList.Count; i++)
@@ -580,7 +580,11 @@ namespace DrasaZa.Library
         yield return null;
       }
 
-      ShowTig(true);
+      // As for a book already downloaded, only a cid below 10 shows the PK buttons.
+      if (ABCGDM.My.currentBookInfo.data.cid < 10)
+      {
+        ShowTig(true);
+      }
       if (ABCGDM.My.currentBookInfo.data.topic == 1)
       {
         GM.My.GetGameObject("Botton_Word").gameObject.SetActive(true);
@@ -1612,9 +1616,10 @@ namespace DrasaZa.Library
         long theTime = (long)(System.DateTime.Now - start).TotalSeconds;
         int temID = System.DateTime.Now.DayOfYear;
         Debug.Log(temID + ":" + ABCGDM.My.lastPoPUpdateUITime);
-        // The update prompt appears at most once per calendar day, compared by day of year. Each
-        // button on the prompt stores today's day so the prompt is not shown again that day.
-        if (temID > ABCGDM.My.lastPoPUpdateUITime)
+        // The update prompt appears at most once per calendar day, compared by day of year, also
+        // across a new year. Each button on the prompt stores today's day so the prompt is not
+        // shown again that day.
+        if (temID != ABCGDM.My.lastPoPUpdateUITime)
         {
           OpenUpdatePop();
         }

@@ -20,9 +20,9 @@ namespace DrasaZa.Networking
             string[] urlStrings = url.Split('?');
 
             // 去除"="，"&"，获取连续的字符串，与Key拼接后进行sha256加密
-            string pt = urlStrings[1].Replace("=", string.Empty).Replace("&", string.Empty) + ABCGDM.My.AlteFenKey;
+            string pt = (urlStrings.Length > 1 ? urlStrings[1] : string.Empty).Replace("=", string.Empty).Replace("&", string.Empty) + ABCGDM.My.AlteFenKey;
             // Example: "a.com/x?password=aaa&v=1" signs "passwordaaav1" plus the key. The text
-            // after a second '?' is dropped, and a URL without '?' throws at index 1.
+            // after a second '?' is dropped, and a URL without '?' signs the key alone.
             string key = GlobalFunctionStatic.SHA256Encrypt(pt);
             return key;
         }

@@ -214,14 +214,24 @@ namespace DrasaZa.Networking
 
             yield return async;
 
-            // This overload waits for the handler to be done but never fills bytes or context, so
-            // Save after it sees stale or null data.
             while (!downloadHandler.isDone)
             {
                 yield return null;
             }
 
             webErrorData                                                 = SendError(web);
+
+            bytes                                                        = downloadHandler.data;
+
+            // As in the overload above, handlers that do not support text keep context as it was.
+            try
+            {
+                context                                                  = downloadHandler.text;
+            }
+            catch (Exception)
+            {
+
+            }
 
             if (null != sendEnd)
             {

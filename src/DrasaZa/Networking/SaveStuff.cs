@@ -75,11 +75,8 @@ namespace DrasaZa.Networking
                 pathInPersistentPath                                    += ".json";
             }
 
-            // Escaped "\/" becomes "/" first, then every remaining backslash becomes "/", which
-            // also affects other JSON escapes such as \n and \".
+            // Escaped "\/" becomes "/"; other JSON escapes such as \n and \" stay as they are.
             string json                                                  = text.Replace("\\/", @"/");
-
-            json                                                         = json.Replace("\\", @"/");
 
             GlobalFunctionStatic.CreateFile(pathInPersistentPath, json);
         }

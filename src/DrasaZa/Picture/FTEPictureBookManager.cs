@@ -911,7 +911,12 @@ namespace DrasaZa.Picture
             {
                 StartCoroutine(GARTARIX.My.GetZipJson((LyricsRoot LyricsRoot) =>
                 {
-                    uiFunctionLyrics.PlayLyrics(LyricsRoot.pages[ABCGDM.My.CurrentChooseNumber].sections[0].words);
+                    // The lyrics are indexed by the one-based page number; a page without them is left as it is.
+                    if (LyricsRoot != null && LyricsRoot.pages != null && LyricsRoot.pages.Count > ABCGDM.My.CurrentChooseNumber
+                        && LyricsRoot.pages[ABCGDM.My.CurrentChooseNumber].sections != null && LyricsRoot.pages[ABCGDM.My.CurrentChooseNumber].sections.Count > 0)
+                    {
+                        uiFunctionLyrics.PlayLyrics(LyricsRoot.pages[ABCGDM.My.CurrentChooseNumber].sections[0].words);
+                    }
                     isJson = true;
                 }));
             }
@@ -1182,7 +1187,7 @@ namespace DrasaZa.Picture
             {
                 ABCGDM.My.currentLyricsIndex = 0;
                 audioPlayerSign.Stop();
-                ABCGDM.My.SaveRecordPath(CurrentPage.ToString(), savePath);
+                ABCGDM.My.SaveRecordPath(ABCGDM.My.CurrentChooseNumber.ToString(), savePath);
                 _gameObject = ScoreEffect(score, null, null);
                 // Only the best score per page is kept. A lower new score leaves the stored one in
                 // place.
@@ -1745,7 +1750,7 @@ namespace DrasaZa.Picture
             {
                 star.transform.GetChild(0).gameObject.SetActive(false);
             }
-            MonoSingleton<FTEPictureBookManager>.My.stars[Number].transform.GetChild(0).gameObject.SetActive(true);
+            MonoSingleton<FTEPictureBookManager>.My.stars[Number - 1].transform.GetChild(0).gameObject.SetActive(true);
 
             forwardAssetNumber = assetNumber;
             // Going to a lower page number turns the page to the right.
@@ -2400,8 +2405,7 @@ namespace DrasaZa.Picture
             {
                 MoveFront(PageNum);
             }
-            // CurrentPage follows the chosen page and is used as the key when saving the recording
-            // path.
+            // CurrentPage follows the chosen page.
             CurrentPage = PageNum;
         }
 

@@ -711,7 +711,12 @@ namespace DrasaZa.Picture
             {
                 StartCoroutine(GARTARIX.My.GetZipJson((LyricsRoot LyricsRoot) =>
                 {
-                    uiFunctionLyrics.PlayLyrics(LyricsRoot.pages[ABCGDM.My.CurrentChooseNumber].sections[0].words);
+                    // The lyrics are indexed by the one-based page number; a page without them is left as it is.
+                    if (LyricsRoot != null && LyricsRoot.pages != null && LyricsRoot.pages.Count > ABCGDM.My.CurrentChooseNumber
+                        && LyricsRoot.pages[ABCGDM.My.CurrentChooseNumber].sections != null && LyricsRoot.pages[ABCGDM.My.CurrentChooseNumber].sections.Count > 0)
+                    {
+                        uiFunctionLyrics.PlayLyrics(LyricsRoot.pages[ABCGDM.My.CurrentChooseNumber].sections[0].words);
+                    }
 
                     isJson = true;
                 }));
@@ -1030,7 +1035,7 @@ namespace DrasaZa.Picture
 
                 audioPlayerSign.Stop();
 
-                ABCGDM.My.SaveRecordPath(CurrentPage.ToString(), savePath);
+                ABCGDM.My.SaveRecordPath(ABCGDM.My.CurrentChooseNumber.ToString(), savePath);
 
                 _gameObject = ScoreEffect(score, null, null);
 
@@ -1577,7 +1582,7 @@ namespace DrasaZa.Picture
                 pictureBookButton.transform.GetChild(0).gameObject.SetActive(false);
             }
 
-            PictureBookManager.My.stars[Number].transform.GetChild(0).gameObject.SetActive(true);
+            PictureBookManager.My.stars[Number - 1].transform.GetChild(0).gameObject.SetActive(true);
 
             forwardAssetNumber = assetNumber;
             PageMoveToRight = Number < assetNumber;//是否是往右拖动

@@ -65,6 +65,11 @@ namespace DrasaZa.Word
             GM.My.SetGameObjectSelfActive("EmptyRobot", false);
             GM.My.SetGameObjectSelfActive("robote", true);
             yield return new WaitForSeconds(0.5f);
+            // On a slow network the countdown ends first; the first level is shown once it is loaded.
+            while (!IsLevelLoaded(0))
+            {
+                yield return null;
+            }
             SetFirstLevel();
             SetAudio();
             yield break;
@@ -252,6 +257,19 @@ namespace DrasaZa.Word
         {
             yield return WordAudioGetter(this.bookid, level, url);
             yield break;
+        }
+
+        /// <summary>
+        /// Whether the level's word audio and card images have finished loading.
+        /// </summary>
+        bool IsLevelLoaded(int level)
+        {
+            List<string> names = new List<string> { CreateAudioName(level) };
+            for (int j = 0; j < ABCGDM.My.topic.data[level].quiz.Count; j++)
+            {
+                names.Add(CreateSpriteName(level, j));
+            }
+            return names.TrueForAll(n => GM.My.IsContainNet(n) && GM.My.GetNet(n).async != null && GM.My.GetNet(n).async.isDone);
         }
 
         public Sprite GetSprite(int assetNumber)

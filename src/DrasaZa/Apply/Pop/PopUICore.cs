@@ -61,7 +61,7 @@ namespace DrasaZa.Apply.Pop
                 dateBase.Content.text = content;
 
                 // 注册委托
-                dateBase.Btn0.onClick.AddListener(() => { Btn0(); });
+                dateBase.Btn0.onClick.AddListener(() => { if (Btn0 != null) Btn0(); });
                 dateBase.Btn0Txt.text = btn0String;
                 // Btn1 and Btn2 are optional on the prefab. The Unity bool check skips a missing
                 // component, and a null callback or label leaves the prefab's default.
