@@ -1,4 +1,3 @@
-using System.Collections;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -26,23 +25,15 @@ namespace StandIn.Tests
         {
             World.BootToLibrary(s => { if (s.name == scene) build(); });
             ABCGDM.My.currentInputBookID = BookId;
-            Run(GARTARIX.My.GetBookInfo(BookId, "0", n => ABCGDM.My.currentBookInfo = n.Get<BookInfo, DrasaZa.Networking.SwitchJson>()));
+            World.Run(GARTARIX.My.GetBookInfo(BookId, "0", n => ABCGDM.My.currentBookInfo = n.Get<BookInfo, DrasaZa.Networking.SwitchJson>()));
             byte[] zip = null;
-            Run(GM.My.DownLoad<Object>(BookId + "zip", ABCGDM.My.currentBookInfo.data.zipfile, n => zip = n.bytes));
+            World.Run(GM.My.DownLoad<Object>(BookId + "zip", ABCGDM.My.currentBookInfo.data.zipfile, n => zip = n.bytes));
             GlobalFunctionStatic.Unzip(zip, Path.Combine(Application.persistentDataPath, BookId), "<zip-password>");
             World.Make<LibrarySceneManager>("LibraryManager").enabled = false;
             EngineLoop.Click(World.Make<PKOrQuizInput>(button).gameObject);
             Assert.True(World.RunToScene(scene));
         }
 
-        static void Run(IEnumerator routine)
-        {
-            bool done = false;
-            GARTARIX.My.StartCoroutine(Wrap(routine, () => done = true));
-            Assert.True(EngineLoop.RunUntil(() => done, 600));
-        }
-
-        static IEnumerator Wrap(IEnumerator routine, System.Action end) { yield return routine; end(); }
 
         static string Text(string name) => GM.My.GetOrAddComponent<Text>(name).text;
         static bool Active(string name) => GM.My.GetGameObject(name).activeSelf;

@@ -135,14 +135,8 @@ namespace StandIn.Tests
             Open("Register");
             string guest = ABCGDM.My.MemberID;
             string phone = TypePhoneAndCode(rightCode: false);
-            bool ended = false;
-            System.Collections.IEnumerator Login()
-            {
-                yield return GARTARIX.My.PhoneLogin(phone, Find("InputFieldCode").GetComponent<InputField>().text, null, null);
-                ended = true;
-            }
-            GARTARIX.My.StartCoroutine(Login());                 // what ButtonRegister waits on
-            Assert.True(EngineLoop.RunUntil(() => ended, 300));
+            // What ButtonRegister waits on ends after the refusal.
+            World.Run(GARTARIX.My.PhoneLogin(phone, Find("InputFieldCode").GetComponent<InputField>().text, null, null), 300);
             EngineLoop.RunFrames(31);
             EngineLoop.Click(Find("ButtonRegister"));
             Assert.True(EngineLoop.RunUntil(() => Popup("验证码输入有误") != null, 300));

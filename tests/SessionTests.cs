@@ -124,17 +124,11 @@ namespace StandIn.Tests
         public void RefusedGuestLoginEndsWithoutHandingOn()
         {
             World.BootToLibrary(Canvas);
-            bool ended = false, handedOn = false;
-            System.Collections.IEnumerator Login()
-            {
-                yield return GARTARIX.My.InitGuestLogin(null, l => handedOn = true);
-                ended = true;
-            }
+            bool handedOn = false;
             World.Server.State.Maintenance = true;
             try
             {
-                GARTARIX.My.StartCoroutine(Login());
-                Assert.True(EngineLoop.RunUntil(() => ended, 300));
+                World.Run(GARTARIX.My.InitGuestLogin(null, l => handedOn = true), 300);
             }
             finally { World.Server.State.Maintenance = false; }
             Assert.False(handedOn);

@@ -1,6 +1,7 @@
 // Shared test support: one server stand-in per test run, a fresh engine per test, and a one-line
 // maker of named, signed objects as a scene would hold them.
 using System;
+using System.Collections;
 using DrasaZa;
 using DrasaZa.GameObjectSystem;
 using StandIn.Host;
@@ -58,6 +59,16 @@ namespace StandIn.Tests
             go.AddComponent<GameObjectSign>();
             return typeof(T) == typeof(Transform) ? go.transform as T : go.GetComponent<T>() ?? go.AddComponent<T>();
         }
+
+        /// <summary>Runs one of the app's coroutines (on GARTARIX) to its end within maxFrames frames.</summary>
+        public static void Run(IEnumerator routine, int maxFrames = 600)
+        {
+            bool done = false;
+            GARTARIX.My.StartCoroutine(Wrap(routine, () => done = true));
+            Xunit.Assert.True(EngineLoop.RunUntil(() => done, maxFrames));
+        }
+
+        static IEnumerator Wrap(IEnumerator routine, Action end) { yield return routine; end(); }
 
         /// <summary>Runs frames until the active scene has the given name.</summary>
         public static bool RunToScene(string name, int maxFrames = 3000) =>
